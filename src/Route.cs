@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Route : MonoBehaviour
+{
+    /// <summary>
+    /// Ordered waypoints that make up one path.
+    /// </summary>
+    public GameObject[] positions;
+}
