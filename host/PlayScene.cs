@@ -1,0 +1,4 @@
+public static class PlayScene
+{
+    public static void Build(bool waveMode) { }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the game sign-in and leaderboard service (no network here): signing in always
+// succeeds, submitted scores are kept in memory per board, and a board shows its best score.
+using System;
+using System.Collections.Generic;
+
+namespace Prime31
+{
+    public static class GPGManager
+    {
+        public static event Action<string> authenticationSucceededEvent;
+        public static event Action<string> authenticationFailedEvent;
+        public static event Action<string, string> submitScoreFailedEvent;
+        public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
+
+        internal static void SignedIn(string playerId) => authenticationSucceededEvent?.Invoke(playerId);
+        internal static void ScoreSubmitted(string board, Dictionary<string, object> report) => submitScoreSucceededEvent?.Invoke(board, report);
+    }
+
+    public static class PlayGameServices
+    {
+        static bool signedIn;
+        static readonly Dictionary<string, long> boards = new Dictionary<string, long>();
+
+        public static void authenticate()
+        {
+            signedIn = true;
+            GPGManager.SignedIn("player");
+        }
+
+        public static bool isSignedIn() => signedIn;
+
+        public static void submitScore(string leaderboardId, long score, string tag)
+        {
+            boards.TryGetValue(leaderboardId ?? "", out long best);
+            boards[leaderboardId ?? ""] = Math.Max(best, score);
+            lastBoard = leaderboardId ?? "";
+            GPGManager.ScoreSubmitted(leaderboardId, new Dictionary<string, object> { { "score", score } });
+        }
+
+        static string lastBoard = "";
+
+        public static void showLeaderboards()
+        {
+            boards.TryGetValue(lastBoard, out long best);
+            UnityEngine.Engine.Log("Leaderboard " + lastBoard + " best " + best);
+        }
+    }
+}
