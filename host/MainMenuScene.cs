@@ -14,7 +14,7 @@ public static class MainMenuScene
         Begin();
         Add<ScreenManager>(Root("ScreenManager"), s => { s.canvas = "Canvas"; s.splash = "SplashPanel"; s.trigger = "MainMenuPanel"; s.lifeTime = 4f; });
         LiveTime liveTime = Add<LiveTime>(Root("LiveTime"), l => l.refillTime = 300);
-        Add<Leaderboard>(Root("Leaderboard"), l => l.leaderboard_id = "hunt_score");
+        Add<Leaderboard>(Root("Leaderboard"), l => { l.leaderboard_id = "hunt_score"; l.scorepref = DataList.TOTAL_SCORE; });
         Add<PrizeDistribution>(Root("PrizeDistribution"));
         Add<AudioSource>(Root("BackgroundMusic"));
         Add<EventSystem>(Root("EventSystem"));
@@ -58,7 +58,7 @@ public static class MainMenuScene
             Button(main, id);
         Add<CoinReload>(main, c => { c.coinText = coinText; c.scoreText = scoreText; c.energyText = energyText; c.energyPlusButton = energyPlus; });
         Add<MonitorEnergyPlusButton>(main);
-        Add<MonitorScore>(Label(main, "BestScore").gameObject, m => { m.text = m.GetComponent<Text>(); m.data = "Score"; });
+        Add<MonitorScore>(Label(main, "BestScore").gameObject, m => { m.text = m.GetComponent<Text>(); m.data = DataList.TOTAL_SCORE; });
 
         GameObject sound = Panel(canvas, "SoundPanel");
         foreach (string id in new[] { "Sound", "Music" })
@@ -197,10 +197,8 @@ public static class MainMenuScene
         GameObject reward = Child(canvas, "RewardPanel", false);
         Button(reward, "ClaimsButton");
         Button(reward, "Claimswatch");
-        Button(reward, "Claimvideo");
         GameObject reward2 = Child(canvas, "RewardPanel 2", false);
-        Button(reward2, "ClaimsButton");
-        Button(reward2, "Claimsthanks");
+        foreach (string id in new[] { "ClaimsButton", "Claimsthanks", "Claimswatch", "Claimvideo" }) Button(reward2, id);
         GameObject rate = Panel(canvas, "RateUsPopup", false);
         foreach (string id in new[] { "Later", "RateUs", "NoThanks" }) Button(rate, id);
         GameObject share = Panel(canvas, "SharePopup");
@@ -209,9 +207,9 @@ public static class MainMenuScene
         MainMenu menu = Add<MainMenu>(main, m =>
         {
             m.soundButton = setting;
-            m.coinreward = Child(reward, "CoinReward");
-            m.energyreward = Child(reward, "EnergyReward");
-            m.bulletreward = Child(reward, "BulletReward");
+            m.coinreward = Child(reward2, "CoinReward");
+            m.energyreward = Child(reward2, "EnergyReward");
+            m.bulletreward = Child(reward2, "BulletReward");
         });
 
         menu.minigame = MiniGames.Build(canvas, miniGame, false);

@@ -111,7 +111,7 @@ public static class MiniGames
         Button(noRewardPopup, "OKButton", manager.quitproceed);
 
         // The menu's panel with the counters, the games' buttons and their popups.
-        GameObject clock = Child(panel, "Clock", false);
+        GameObject clock = Child(panel, "Clock");
         GameObject iap = Child(panel, "SpinnerIAPpopup", false);
         Button(iap, "BuySpinButton", manager.SpinInappPressed);
         Button(iap, "OKButton", manager.okpressed);

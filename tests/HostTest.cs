@@ -40,6 +40,17 @@ public abstract class HostTest : IDisposable
         }
     }
 
+    /// <summary>A new launch whose saved values are exactly these.</summary>
+    protected static void Launch(params (string key, object value)[] values)
+    {
+        PlayerPrefs.DeleteAll();
+        Prefs(values);
+        PlayerPrefs.Save();
+        Game.Start(PlayerPrefsFolder);
+    }
+
+    static string PlayerPrefsFolder => Application.persistentDataPath;
+
     protected static int Int(string key) => PlayerPrefs.GetInt(key);
 
     protected static bool Active(string path) => GameObject.Find(path) is GameObject go && go.activeInHierarchy;
