@@ -667,7 +667,8 @@ public class Player : MonoBehaviour {
              PlayerPrefs.SetInt("CURRENT_SCORE_KEY", 0);
               
         // Chains into the next wave by name: StartWave(lastLevelUnlocked+1). For example, if
-        // lastLevelUnlocked is now 4, it runs StartWave5.
+        // lastLevelUnlocked is now 4, it runs StartWave5, and WaveIndex records it as 4.
+        PlayerPrefs.SetInt("WaveIndex", lastLevelUnlocked);
         Invoke("StartWave"+(lastLevelUnlocked+1),0f);
         
 
