@@ -58,7 +58,9 @@ public static class PlayScene
 
         GameObject canvas = Root("Canvas");
         GameObject hud = Child(canvas, "HudPanel");
-        foreach (string id in new[] { "FireButton", "PauseButton" }) Button(hud, id);
+        // The fire button shoots at once, with no pressed-look delay.
+        Button(hud, "FireButton").GetComponent<ButtonTransition>().useTransition = false;
+        Button(hud, "PauseButton");
         Child(hud, "Gun1Cover", false);
         Child(hud, "Gun2Cover", false);
         Button(hud, "SwitchGunButton", () => gunManager.SwitchGun());
@@ -146,8 +148,8 @@ public static class PlayScene
         GameObject specials = Root("SpecialDuck");
         Add<SpecialDuck>(specials, s =>
         {
-            s.balloonduck = Duck(specials, "BalloonDuck", new Vector3(-3, 6, 9), new Vector3(3, 6, 9), groundHit, waterHit, true, false);
-            s.boardduck = Duck(specials, "BoardDuck", new Vector3(3, 8, 11), new Vector3(-3, 8, 11), groundHit, waterHit, true, false);
+            s.balloonduck = Duck(specials, "BalloonDuck", new Vector3(10, 6, -2), new Vector3(10, 6, 3), groundHit, waterHit, true, false);
+            s.boardduck = Duck(specials, "BoardDuck", new Vector3(-10, 6, 3), new Vector3(-10, 6, -2), groundHit, waterHit, true, false);
             foreach (GameObject d in new[] { s.balloonduck, s.boardduck }) d.GetComponent<Duck>().special = true;
             s.balloonduck.tag = "BalloonGame";
             s.boardduck.tag = "BoardGame";
@@ -216,16 +218,20 @@ public static class PlayScene
     }
 
     // Six duck groups of 3, 5, 7, 9, 11 and 13 ducks; waves 7 to 12 combine three of the first
-    // five, so every target can be met. Each duck flies to and fro along the line of sight.
+    // five, so every target can be met. The ducks of a group stand on an arc in front of the
+    // player; each flies outwards, up, and back in.
     static GameObject[] Waves(GameObject groundHit, GameObject waterHit)
     {
         return Enumerable.Range(0, 6).Select(w =>
         {
             GameObject wave = Root("Wave " + (w + 1));
-            for (int i = 0; i < 3 + 2 * w; i++)
+            int count = 3 + 2 * w;
+            for (int i = 0; i < count; i++)
             {
-                var a = new Vector3(-9f + 1.5f * i + 0.4f * w, 3f + (i % 3) * 2f, 6f + w);
-                Duck(wave, "Duck " + (w + 1) + "." + (i + 1), a, a + new Vector3(0, 0, 4), groundHit, waterHit);
+                float angle = (-60f + 120f * i / (count - 1) + 3f * w) * Mathf.Deg2Rad;
+                var outward = new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle));
+                Vector3 a = outward * (8f + 0.7f * w) + new Vector3(0, 3f + (i % 3) * 2f, 0);
+                Duck(wave, "Duck " + (w + 1) + "." + (i + 1), a, a + outward * 4f, groundHit, waterHit);
             }
             Add<Wave>(wave);
             return wave;
@@ -267,11 +273,11 @@ public static class PlayScene
             Add<Animation>(crow).AddClip(Clip("fly", 1f));
             Add<Rigidbody>(crow, r => r.useGravity = false);
             Add<SphereCollider>(crow, c => c.radius = DuckRadius);
-            Add<ActivityCrow>(crow, c => { c.flyingPointA = a; c.flyingPointB = b; c.deathClip = Clip("die", 1f); c.movingSpeed = 3f; c.turningDistance = 1f; });
+            Add<ActivityCrow>(crow, c => { c.flyingPointA = a; c.flyingPointB = b; c.deathClip = Clip("die", 1f); c.movingSpeed = 1f; c.turningDistance = 1f; });
             a.transform.SetParent(null, false);
             b.transform.SetParent(null, false);
-            a.transform.position = new Vector3(-12f + 8f * i, 10f + i, 14f);
-            b.transform.position = new Vector3(-8f + 8f * i, 10f + i, 14f);
+            a.transform.position = new Vector3(-11f + 6f * i, 9f + 0.5f * i, 12f);
+            b.transform.position = new Vector3(-7f + 6f * i, 9f + 0.5f * i, 12f);
         }
     }
 }
