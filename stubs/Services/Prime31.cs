@@ -19,7 +19,8 @@ namespace Prime31
     public static class PlayGameServices
     {
         static bool signedIn;
-        static readonly Dictionary<string, long> boards = new Dictionary<string, long>();
+        static Dictionary<string, long> boards;
+        static string lastBoard;
 
         public static void authenticate()
         {
@@ -31,17 +32,18 @@ namespace Prime31
 
         public static void submitScore(string leaderboardId, long score, string tag)
         {
-            boards.TryGetValue(leaderboardId ?? "", out long best);
-            boards[leaderboardId ?? ""] = Math.Max(best, score);
+            boards ??= new Dictionary<string, long>();
             lastBoard = leaderboardId ?? "";
+            boards.TryGetValue(lastBoard, out long best);
+            boards[lastBoard] = Math.Max(best, score);
             GPGManager.ScoreSubmitted(leaderboardId, new Dictionary<string, object> { { "score", score } });
         }
 
-        static string lastBoard = "";
-
+        // Shows the board that scores were last submitted to.
         public static void showLeaderboards()
         {
-            boards.TryGetValue(lastBoard, out long best);
+            long best = 0;
+            if (boards != null && lastBoard != null) boards.TryGetValue(lastBoard, out best);
             UnityEngine.Engine.Log("Leaderboard " + lastBoard + " best " + best);
         }
     }

@@ -114,7 +114,7 @@ namespace UnityEngine
         public static void LogError(object message) => Engine.Log("ERROR " + message);
     }
 
-    public enum KeyCode { None, A, C, F, I, L, O, P, T, Y, Space, Delete, Insert, F1, F2, F12 }
+    public enum KeyCode { A, C, F, I, L, O, P, T, Y, Space, Delete, Insert, F1, F2, F12 }
 
     public static class Input
     {
