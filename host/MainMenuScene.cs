@@ -158,12 +158,7 @@ public static class MainMenuScene
         Add<Button>(bagUpgrade).onClick.AddListener(upgrade.UpgradeBag);
         Button(bagPurchase, "BagAddButton", () => upgrade.CurrentBag.Add());
 
-        GameObject bullets = Panel(canvas, "BulletPurchasePanel");
-        Add<Cartridge>(bullets, c => { c.cartridgeText = Label(bullets, "CartridgeText", "0"); c.coinsText = Label(bullets, "CoinsText", "0"); c.coinsPerBullet = 10; });
-        foreach (string id in new[] { "BulletPurchasedUpButton", "BulletPurchasedDownButton" })
-            Add<BulletPurchasePointerHandler>(Button(bullets, id, bullets));
-        Button(bullets, "BulletPurchasedConfirmButton", bullets);
-        Add<MonitorBullets>(Label(bullets, "StockText").gameObject, m => { m.text = m.GetComponent<Text>(); m.data = "BulletStock"; });
+        GameObject bullets = BulletScreen(canvas);
 
         // Wave and state choice.
         GameObject waves = Panel(canvas, "SelectWavePanel");
@@ -221,6 +216,18 @@ public static class MainMenuScene
         GameObject b = Button(panel, id);
         Child(b, "Image");
         Add<Upgrade>(b, u => { u.data = data; u.maximumLevel = maximum; u.levels = Enumerable.Range(1, maximum).Select(i => Child(b, "Level" + i, false)).ToArray(); });
+    }
+
+    /// <summary>The cartridge cart's screen, shared by the menu and the play scenes.</summary>
+    public static GameObject BulletScreen(GameObject canvas)
+    {
+        GameObject bullets = Panel(canvas, "BulletPurchasePanel");
+        Add<Cartridge>(bullets, c => { c.cartridgeText = Label(bullets, "CartridgeText", "0"); c.coinsText = Label(bullets, "CoinsText", "0"); c.coinsPerBullet = 10; });
+        foreach (string id in new[] { "BulletPurchasedUpButton", "BulletPurchasedDownButton" })
+            Add<BulletPurchasePointerHandler>(Button(bullets, id, bullets));
+        Button(bullets, "BulletPurchasedConfirmButton", bullets);
+        Add<MonitorBullets>(Label(bullets, "StockText").gameObject, m => { m.text = m.GetComponent<Text>(); m.data = "BulletStock"; });
+        return bullets;
     }
 
     /// <summary>BagManager's screen, shared by the menu and the play scenes.</summary>

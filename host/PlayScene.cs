@@ -110,10 +110,7 @@ public static class PlayScene
         Add<Deactivator>(p.allSeasonsCompletedMessage, d => { d.lifeTime = 3f; d.trigger = waves; });
 
         GameObject bag = MainMenuScene.BagScreen(canvas, background);
-        GameObject bullets = Panel(canvas, "BulletPurchasePanel");
-        Add<Cartridge>(bullets, c => { c.cartridgeText = Label(bullets, "CartridgeText", "0"); c.coinsText = Label(bullets, "CoinsText", "0"); c.coinsPerBullet = 10; });
-        Button(bullets, "BulletPurchasedUpButton", bullets);
-        Button(bullets, "BulletPurchasedConfirmButton", bullets);
+        GameObject bullets = MainMenuScene.BulletScreen(canvas);
         GameObject loading = Child(canvas, "LoadingPanel", false);
         Add<Loading>(loading, l => l.loadingText = Label(loading, "LoadingText"));
         GameObject miniGame = Panel(canvas, "MiniGame", false);
