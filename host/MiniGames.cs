@@ -66,7 +66,8 @@ public static class MiniGames
         Balloon balloon = null;
         if (duckGame)
         {
-            GameObject duck = Child(prefabs, "Duck2D");
+            // Kept inactive: Duck2DManager parents each copy before it activates it.
+            GameObject duck = Child(prefabs, "Duck2D", false);
             duck.tag = "Duck2D";
             Add<SpriteRenderer>(duck);
             Add<Animator>(duck);
