@@ -8,8 +8,11 @@ namespace Prime31
     public static class GPGManager
     {
         public static event Action<string> authenticationSucceededEvent;
+        // Signing in and submitting never fail here, so the failure events are never raised.
+#pragma warning disable CS0067
         public static event Action<string> authenticationFailedEvent;
         public static event Action<string, string> submitScoreFailedEvent;
+#pragma warning restore CS0067
         public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
 
         internal static void SignedIn(string playerId) => authenticationSucceededEvent?.Invoke(playerId);

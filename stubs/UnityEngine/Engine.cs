@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static float lookX, lookY;
+        static int frameCount;
         static readonly HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -71,6 +72,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of FrameStep real seconds.</summary>
         public static void Frame()
         {
+            frameCount++;
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
@@ -86,7 +88,7 @@ namespace UnityEngine
             {
                 if (!coroutines.Contains(co)) continue;
                 if (!co.owner || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
-                bool ready = co.waitingOn is AsyncOperation op ? op.isDone : Time.time >= co.resumeAt;
+                bool ready = co.waitingOn is AsyncOperation op ? op.isDone : frameCount >= co.resumeFrame && Time.time >= co.resumeAt;
                 if (ready && !Step(co)) coroutines.Remove(co);
             }
 
@@ -143,7 +145,7 @@ namespace UnityEngine
             if (b.enabled && b.owner.activeInHierarchy) Send(b, "OnEnable");
         }
 
-        internal static void StopCoroutinesUnder(GameObject go) =>
+        internal static void StopInactiveCoroutines() =>
             coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
 
         /// <summary>Calls a message method of any access on a script, if it has one.</summary>
@@ -157,14 +159,16 @@ namespace UnityEngine
             try { result = m.Invoke(target, pass); }
             catch (TargetInvocationException e)
             {
-                // As the engine does, a script's exception is logged and the frame goes on.
-                Exception inner = e.InnerException ?? e;
-                Log("EXCEPTION " + inner.GetType().Name + ": " + inner.Message + " " + inner.StackTrace?.Split('\n')[0].Trim());
+                Report(e.InnerException ?? e);
                 return true;
             }
             if (result is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
             return true;
         }
+
+        // As the engine does, a script's exception is logged and the frame goes on.
+        internal static void Report(Exception e) =>
+            Log("EXCEPTION " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
 
         static MethodInfo FindMethod(Type type, string name)
         {
@@ -197,10 +201,12 @@ namespace UnityEngine
         /// <summary>Runs a coroutine to its next yield; false when it has ended.</summary>
         internal static bool Step(Coroutine co)
         {
-            if (!co.routine.MoveNext()) return false;
+            try { if (!co.routine.MoveNext()) return false; }
+            catch (Exception e) { Report(e); return false; }
             object y = co.routine.Current;
             co.waitingOn = y;
-            co.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : Time.time + 1e-6f;
+            co.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0f;
+            co.resumeFrame = frameCount + 1;
             return true;
         }
 
@@ -230,13 +236,12 @@ namespace UnityEngine
 
         // Copies an object, its children and components with their field values; references to
         // objects inside the copy point at their copies.
-        internal static GameObject Copy(GameObject source, Action<Transform> place)
+        internal static GameObject Copy(GameObject source, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);
-            copy.transform.localPosition = source.transform.position;
-            copy.transform.localRotation = source.transform.rotation;
-            place?.Invoke(copy.transform);
+            copy.transform.localPosition = position;
+            copy.transform.localRotation = rotation;
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             if (copy.activeInHierarchy) Wake(copy);

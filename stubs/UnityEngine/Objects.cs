@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -28,13 +27,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Instantiate(original, t => { t.position = position; t.rotation = rotation; });
-        }
-
-        static T Instantiate<T>(T original, Action<Transform> place) where T : Object
-        {
             GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
-            GameObject copy = Engine.Copy(source, place);
+            GameObject copy = Engine.Copy(source, position, rotation);
             if (original is Component) return (T)(Object)copy.GetComponent(original.GetType());
             return (T)(Object)copy;
         }
@@ -70,8 +64,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -89,7 +81,7 @@ namespace UnityEngine
             bool before = activeInHierarchy;
             active = value;
             if (!before && activeInHierarchy) Engine.Wake(this);
-            if (before && !activeInHierarchy) Engine.StopCoroutinesUnder(this);
+            if (before && !activeInHierarchy) Engine.StopInactiveCoroutines();
         }
 
         internal void Attach(Component c)
@@ -268,6 +260,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal object waitingOn;
         internal float resumeAt;
+        internal int resumeFrame;
     }
 
     public sealed class WaitForSeconds

@@ -9,14 +9,22 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) => listeners.Add(call);
-        public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
+        public void Invoke()
+        {
+            foreach (Action a in listeners.ToArray())
+                try { a(); } catch (Exception e) { Engine.Report(e); }
+        }
     }
 
     public class UnityEvent<T>
     {
         readonly List<Action<T>> listeners = new List<Action<T>>();
         public void AddListener(Action<T> call) => listeners.Add(call);
-        public void Invoke(T value) { foreach (Action<T> a in listeners.ToArray()) a(value); }
+        public void Invoke(T value)
+        {
+            foreach (Action<T> a in listeners.ToArray())
+                try { a(value); } catch (Exception e) { Engine.Report(e); }
+        }
     }
 }
 
