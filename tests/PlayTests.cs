@@ -330,6 +330,7 @@ public class PlayTests : HostTest
         Run("click SwitchGunButton");
         Assert.Equal(0, ThePlayer.gunManager.gunIndex);
         Assert.True(Active("Player/Guns/Gun1"));
+        Assert.True(GameObject.Find("Player/Guns/Gun1").GetComponent<Animation>().IsPlaying("Pick"));
         Assert.False(Active("Player/Guns/Gun2"));
         Run("click SwitchGunButton");
         Assert.Equal(1, ThePlayer.gunManager.gunIndex);
