@@ -31,11 +31,8 @@ public static class MainMenuScene
         Add<Developer>(developer);
         Add<Screenshot>(developer);
 
-        GameObject slideStart = Root("SlideStart");
-        GameObject slideEnd = Root("SlideEnd");
-        slideEnd.transform.position = new Vector3(3, 0, 0);
         GameObject background = Root("Background", false);
-        Add<Move>(background, m => { m.startPosition = slideStart; m.lastPosition = slideEnd; });
+        Slides(background);
 
         GameObject canvas = Root("Canvas");
         Child(canvas, "SplashPanel", false);
@@ -51,7 +48,7 @@ public static class MainMenuScene
         Text energyText = Label(energy, "EnergyText");
         GameObject energyPlus = Button(energy, "EnergyPlusButton");
         energyPlus.name = "PlusButton";
-        Add<Move>(Child(main, "Slide", false), m => { m.startPosition = slideStart; m.lastPosition = slideEnd; });
+        Slides(Child(main, "Slide", false));
         GameObject setting = Button(main, "SettingButton");
         foreach (string id in new[] { "StartButton", "ExitButton", "StoreButton", "ShareButton", "MiniGameButton",
             "LeaderboardButton", "RateButton", "MoreButton", "FacebookButton", "TwitterButton", "BulletPlusButton" })

@@ -28,10 +28,8 @@ public static class PlayScene
 
         Ground("Terrain", new Vector3(0, -1, 0), new Vector3(800, 2, 800));
         Ground("Water", new Vector3(0, -0.9f, -40), new Vector3(30, 2, 20));
-        GameObject slideStart = Root("SlideStart"), slideEnd = Root("SlideEnd");
-        slideEnd.transform.position = new Vector3(3, 0, 0);
         GameObject background = Root("Background", false);
-        Add<Move>(background, m => { m.startPosition = slideStart; m.lastPosition = slideEnd; });
+        Slides(background);
 
         // The ducks of the waves come before the player, so that they start first.
         GameObject[] waves6 = waveMode ? Waves(groundHit, waterHit) : new GameObject[0];
@@ -46,12 +44,10 @@ public static class PlayScene
         eye.tag = "MainCamera";
         Add<Camera>(eye);
         GameObject guns = Child(player, "Guns", true, 0, 1.6f, 0);
-        GameObject special = new GameObject("SpecialCam");
         GameObject gun1 = Gun(guns, "Gun1", 2, groundHit, waterHit);
         GameObject gun2 = Gun(guns, "Gun2", 3, groundHit, waterHit);
         Child(guns, "CameraRest");
-        special.transform.SetParent(guns.transform, false);
-        special.SetActive(false);
+        GameObject special = Child(guns, "SpecialCam", false);
         Add<Camera>(special);
         foreach (GameObject g in new[] { gun1, gun2 }) g.GetComponent<Gun>().specialCam = special;
         GunManager gunManager = Add<GunManager>(guns, m => m.guns = new[] { gun1, gun2 });
@@ -141,7 +137,7 @@ public static class PlayScene
         MiniGames.Build(canvas, miniGame, true);
         if (!waveMode) Flocks(p, prefabs, whistle, groundHit, waterHit);
         else (p.waves, p.playerPositions) = (waves6, positions12);
-        Crows(groundHit);
+        Crows();
         GameObject specials = Root("SpecialDuck");
         Add<SpecialDuck>(specials, s =>
         {
@@ -261,7 +257,7 @@ public static class PlayScene
     }
 
     // Four crows on their beats over the field.
-    static void Crows(GameObject groundHit)
+    static void Crows()
     {
         for (int i = 0; i < 4; i++)
         {

@@ -11,7 +11,11 @@ public static class SceneKit
     static readonly List<(GameObject go, bool active)> roots = new List<(GameObject, bool)>();
     public static TransitionManager Transitions;
 
-    public static void Begin() => roots.Clear();
+    public static void Begin()
+    {
+        roots.Clear();
+        slideStart = slideEnd = null;
+    }
 
     public static void End()
     {
@@ -94,6 +98,21 @@ public static class SceneKit
         Add<Image>(go);
         Add<Button>(go).onClick.AddListener(onClick);
         return go;
+    }
+
+    static GameObject slideStart, slideEnd;
+
+    /// <summary>A Move that slides the object between the scene's two slide points.</summary>
+    public static void Slides(GameObject go)
+    {
+        if (!slideStart)
+        {
+            slideStart = Root("SlideStart");
+            slideEnd = Root("SlideEnd");
+            slideEnd.transform.position = new Vector3(3, 0, 0);
+        }
+        GameObject start = slideStart, end = slideEnd;
+        Add<Move>(go, m => { m.startPosition = start; m.lastPosition = end; });
     }
 
     public static Sprite Art(string name) => new Sprite { name = name };
