@@ -114,7 +114,6 @@ public static class PlayScene
 
         GameObject noCartridge = Popup(canvas, "NoCartridgePopup");
         Button(noCartridge, "GetCartridgesButton");
-        Button(noCartridge, "GetCartridgesButton1");
         Button(Popup(canvas, "PutCartridgesPopup"), "GetCartridgesButton");
         GameObject upgrades = Popup(canvas, "UpgradesAvailablePopup");
         Button(upgrades, "ContinueHuntingGunUpgrade");
@@ -127,8 +126,10 @@ public static class PlayScene
         Button(Panel(canvas, "WeaponUpdatePopup"), "WeaponUpdateButton");
         Panel(canvas, "Weapon1Update");
         Panel(canvas, "Weapon2Update");
-        foreach (string name in new[] { "NoMoreEnergyPopup", "StockLimitPopup", "UpgradeBagPopup", "BuyCartridgesPopup", "NotEnoughCoinsPopup" })
+        foreach (string name in new[] { "NoMoreEnergyPopup", "StockLimitPopup", "UpgradeBagPopup", "NotEnoughCoinsPopup" })
             Popup(canvas, name);
+        // From the bag screen, GetCartridgesButton1 buys cartridges and OK comes back to it filled.
+        Button(Popup(canvas, "BuyCartridgesPopup"), "GetCartridgesButton1");
         GameObject purchased = Popup(canvas, "CartrigdesPurchasedPopup");
         Button(purchased, "BulletsPurchasedOKButton", purchased, bullets);
         foreach (string name in new[] { "WarningMessage", "DucksApproachingMessage" })

@@ -73,15 +73,24 @@ public class PlayTests : HostTest
     }
 
     [Fact]
-    public void G2_AnEmptyBagWithTimeLeftAsksForCartridgesThenTheGunIsRefilled()
+    public void G2_AnEmptyBagWithTimeLeftAsksForCartridgesWhichAreBoughtAndTheRoundGoesOn()
     {
-        Hunt(("Bag", 2));
+        Hunt(("Bag", 2), ("BulletStock", 0), ("TOTAL_COIN_KEY", 1000));
         Run("wait 0.5\nclick FireButton\nwait 0.3\nclick FireButton\nwait 2.5");
         Assert.True(Active("Canvas/NoCartridgePopup"));
         Assert.Equal("GamePlay", Screen());
-        Run("click GetCartridgesButton\nhold Bag1UpButton 1\nclick BagNextButton\nwait 1.2");
-        Assert.Equal(("GamePlay", true), (Screen(), ScreenManager.Started));
-        Assert.Equal(2, TheGun.ammo);
+        Run("click GetCartridgesButton\nclick Bag1UpButton");
+        Assert.True(Active("Canvas/BuyCartridgesPopup"));
+        Run("click GetCartridgesButton1\nclick BulletPurchasedUpButton\nclick BulletPurchasedUpButton\nclick BulletPurchasedConfirmButton");
+        Assert.Equal((980, 2), (Int("TOTAL_COIN_KEY"), Int("BulletStock")));
+        Run("click BulletsPurchasedOKButton");
+        Assert.Equal(("BagConfirmPanel", "2 / 7"), (Screen(), TextOf("Canvas/BagConfirmPanel/BagText")));
+        Run("click BagNextButton\nwait 1.2");
+        float elapsed = ThePlayer.elapsed;
+        Run("wait 0.5");
+        Assert.Equal(("GamePlay", true, "2/0"), (Screen(), ScreenManager.Started, TextOf("Canvas/HudPanel/BulletText")));
+        Assert.True(Active("Canvas/HudPanel/FireButton") && Active("Canvas/HudPanel/PauseButton"));
+        Assert.True(ThePlayer.elapsed < elapsed);
         Assert.False(TheGun.IsBagEmpty);
     }
 
