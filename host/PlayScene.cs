@@ -92,16 +92,17 @@ public static class PlayScene
         p.bonuscoinstate = Label(states, "BonusCoinState"); p.scorestate = Label(states, "ScoreState");
         p.states = states; p.seasonCompletedMessage = season; p.gameoverpanel = gameOver; p.stateCompletedMessage = state;
 
-        GameObject waves = Panel(canvas, "SelectWavePanel");
+        // continuepressed opens the wave and state choice with no back target, so they have no BackButton.
+        GameObject waves = Panel(canvas, "SelectWavePanel", false);
         GameObject[] waveButtons = Enumerable.Range(1, 12).Select(i => Button(waves, i.ToString(), waves)).ToArray();
         foreach (GameObject b in waveButtons) Add<Animator>(b);
         Add<WaveUnlocking>(waves, w => w.buttons = waveButtons);
         Add<Deactivator>(Child(waves, "LockedWaveMessage", false), d => d.lifeTime = 2f);
-        Button(waves, "GamePlayHuntButton");
-        GameObject infinity = Panel(canvas, "SelectInfinityPanel");
+        GameObject infinity = Panel(canvas, "SelectInfinityPanel", false);
         GameObject[] stateButtons = Enumerable.Range(1, 26).Select(i => Button(infinity, "GState " + i, infinity)).ToArray();
         foreach (GameObject b in stateButtons) Add<Animator>(Child(b, "Name"));
         Add<InfinityUnlocking>(infinity, u => u.buttons = stateButtons);
+        foreach (GameObject panel in new[] { waves, infinity }) Button(panel, "GamePlayHuntButton");
         p.allSeasonsCompletedMessage = Child(canvas, "AllSeasonsCompletedMessage", false);
         Add<Deactivator>(p.allSeasonsCompletedMessage, d => { d.lifeTime = 3f; d.trigger = waves; });
 

@@ -328,6 +328,10 @@ public class PlayTests : HostTest
         Run("click ContinueButton\nwait 0.1\nclick GState 1");
         Assert.Equal((1, 10), (Int("StateIndex"), Variable.Target));
         Assert.Null(GameObject.FindWithTag("Group"));
+        int energy = Int("Energy");
+        Run("click GamePlayHuntButton");
+        WaitForScene();
+        Assert.Equal(("InfinityMode", energy - 1, 1, 10), (Engine.ActiveScene, Int("Energy"), Int("StateIndex"), Variable.Target));
     }
 
     [Fact]
