@@ -41,6 +41,7 @@ public class ActivityCrow : MonoBehaviour {
 		transform.LookAt(flyingPointB.transform);
 		target = flyingPointB;
 		IsAlive = true;
+		update = true;
 	}
 
 	void Start () {
@@ -108,16 +109,16 @@ public class ActivityCrow : MonoBehaviour {
 
 	public void Activate()
 	{
-		Reset ();
 		gameObject.SetActive (true);
+		Reset ();
 	}
 
 	void OnCollisionEnter(Collision surface)
 	{
 		if (surface.transform.tag == "Bullet")
 		{
-			// The update flag is never set back to true, so each crow counts a warning and dies
-			// from a bullet only once.
+			// The update flag is set back to true only by Reset, so a crow counts a warning and
+			// dies from a bullet once per flight.
 			if (update)
 			{
 				Die ();

@@ -220,9 +220,16 @@ public class Gun : MonoBehaviour
         if (prediction)
         {
             // Exits Update early here, so the crosshair colour is not refreshed while the bullet
-            // or target is missing.
+            // or target is missing; once the shot is out, a bullet that expired or a target that
+            // is gone ends the prediction without a kill, and a missed duck flies on.
             if (!source || !target)
             {
+                if (status > 0)
+                {
+                    if (target) target.GetComponent<Duck>().UnFreeze();
+                    target = null;
+                    ExitPrediction();
+                }
                 return;
             }
 
@@ -297,6 +304,8 @@ public class Gun : MonoBehaviour
     public void ExitPrediction()
     {
         prediction = false;
+        status = 0;
+        Time.timeScale = 1;
         specialCam.SetActive(false);
         specialCam.transform.parent = transform.parent;
         // Child index 2 of the gun's parent is the camera rest pose; reordering that hierarchy
@@ -492,8 +501,11 @@ public class Gun : MonoBehaviour
             bag = 0;
             ammo = bag;
         }
-        // Only ammo is saved here; bag stays in memory until ReloadEnd or ReloadChamber saves it.
+        // Bag and ammo are saved with each round, and a loaded round brings back fire and pause.
+        PlayerPrefs.SetInt("Bag", bag);
         PlayerPrefs.SetInt("Ammo", ammo);
+        ScreenManager.GetChild("HudPanel", "FireButton").SetActive(true);
+        ScreenManager.GetChild("HudPanel", "PauseButton").SetActive(true);
     }
 
     public void Pick()

@@ -220,10 +220,10 @@ public class Player : MonoBehaviour {
 			{
 				int i = PlayerPrefs.GetInt("StateIndex");
 				FirebaseAnalytics.LogEvent("L2_W"+i+"_pass");
-				// States at index 26 and above log the pass but open no completion panel.
+				// States at index 26 and above stop the round but open no completion panel.
+				ScreenManager.Menu();
 				if(i<26)
 				{
-					ScreenManager.Menu();
 					Invoke("StateCompleted",5f);
 				}
 			}
@@ -666,10 +666,10 @@ public class Player : MonoBehaviour {
              PlayerPrefs.SetInt("CURRENT_COINS_KEY", 0);
              PlayerPrefs.SetInt("CURRENT_SCORE_KEY", 0);
               
-        // Chains into the next wave by name: StartWave(lastLevelUnlocked+1). For example, if
-        // lastLevelUnlocked is now 4, it runs StartWave5, and WaveIndex records it as 4.
-        PlayerPrefs.SetInt("WaveIndex", lastLevelUnlocked);
-        Invoke("StartWave"+(lastLevelUnlocked+1),0f);
+        // Chains into the wave after the cleared one by name, the last wave replaying itself. For
+        // example, clearing WaveIndex 3 records WaveIndex 4 and runs StartWave5.
+        PlayerPrefs.SetInt("WaveIndex", Mathf.Min(currlevel+1, 11));
+        Invoke("StartWave"+(PlayerPrefs.GetInt("WaveIndex")+1),0f);
         
 
         print("Season Completed Successfully!");

@@ -62,6 +62,13 @@ public class PlayTests : HostTest
         Run("wait 6");
         Assert.False(duck.GetComponent<Duck>().IsAlive);
         Assert.Equal(1f, Time.timeScale);
+        // A locked duck that is gone before the shot reaches it ends the close-up.
+        duck = Nearest;
+        for (int i = 0; i < 110 && !TheGun.IsLocked; i++) Aim(duck, false);
+        Run("click FireButton\nwait 0.6");
+        Object.Destroy(duck);
+        Run("wait 1");
+        Assert.Equal((false, 1f, true), (Active("SpecialCam"), Time.timeScale, TheGun.showCrosshair));
     }
 
     [Fact]
@@ -142,6 +149,7 @@ public class PlayTests : HostTest
         Run("wait 4.5\nclick LaterButton\nclick StartButton\nclick LakeButton\nclick Weapon1NextButton\nclick BagNextButton\nclick Wave 1\nclick HuntButton\nwait 16\nkey C\nwait 5.5");
         Assert.Equal("SeasonCompletedMessage", Screen());
         Assert.Equal(4, Int("LastLevelUnlocked"));
+        Assert.Equal((1, 5), (Int("WaveIndex"), Variable.Target));
     }
 
     [Fact]
@@ -332,6 +340,11 @@ public class PlayTests : HostTest
         Run("click GamePlayHuntButton");
         WaitForScene();
         Assert.Equal(("InfinityMode", energy - 1, 1, 10), (Engine.ActiveScene, Int("Energy"), Int("StateIndex"), Variable.Target));
+        // The last state, won, stops the round.
+        Hunt(("Map2Unlocked", 1), ("StateIndex", 26), ("LastStateUnlocked", 26));
+        var log = Run("key C\nwait 1");
+        Assert.False(ScreenManager.Started);
+        Assert.Single(log, l => l.StartsWith("Analytics L2_W26_pass"));
     }
 
     [Fact]
