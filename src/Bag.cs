@@ -18,7 +18,7 @@ public class Bag : MonoBehaviour
 			return;
         }
 
-        if(quantity >= capacity)
+        if(PlayerPrefs.GetInt("Bag") >= capacity)
         {
 
         	// A bag with capacity 100 cannot be upgraded further, so the stock-limit popup is

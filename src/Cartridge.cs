@@ -31,7 +31,7 @@ public class Cartridge : MonoBehaviour
         // popup.
         int total = stock + quantity;
 
-    	if(total >= 120)
+    	if(total + 1 >= 120)
     	{
     		GameObject popup = ScreenManager.GetChild("Canvas", "StockLimitPopup");
         	popup.SetActive(true);

@@ -165,9 +165,9 @@ public class LiveTime : MonoBehaviour
     private void SaveTime()
     {
         DateTime now = System.DateTime.Now;
-        // Saves the time, shifted by the part of the countdown already spent, for the next Start
-        // to read.
-        DateTime saveTime = now.AddSeconds(refillTime - this.elapsed);
+        // Saves the time, shifted back by the part of the countdown already spent, for the next
+        // Start to read.
+        DateTime saveTime = now.AddSeconds(this.elapsed - refillTime);
         PlayerPrefs.SetString("Time", saveTime.ToBinary().ToString());
     }
 

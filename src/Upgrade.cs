@@ -51,6 +51,7 @@ public class Upgrade : MonoBehaviour
         PlayerPrefs.SetInt(data, currentLevel);
         // Runs after the clamp, so at the cap this reshows the last indicator; a stored level
         // already at or past maximumLevel plus a click stays in range.
-        levels[currentLevel - 1].SetActive(true);
+        if(levels.Length > 0)
+            levels[currentLevel - 1].SetActive(true);
     }
 }

@@ -30,6 +30,7 @@ public class WaveUnlocking : MonoBehaviour
         {
             PlayerPrefs.SetInt(DataList.LAST_LEVEL_UNLOCKED, MaxLevel + 1);
             PlayerPrefs.Save();
+            Reload();
         }
 
         if (gameObject.activeSelf)

@@ -259,6 +259,11 @@ public class MenuTests : HostTest
         Run("click BagAddButton\nclick BagAddButton\nclick BagAddButton");
         Assert.Equal((2, 0), (Int("Bag"), Int("BulletStock")));
         Assert.True(Active("Canvas/BuyCartridgesPopup"));
+        // A saved bag already at the capacity takes no more.
+        Prefs(("Bag", 15), ("BulletStock", 5));
+        Run("click InactiveButton\nclick BagAddButton");
+        Assert.True(Active("Canvas/UpgradeBagPopup"));
+        Assert.Equal(15, Int("Bag"));
         Run("click InactiveButton\nclick Bag1BuyButton");
         Assert.Equal(("BagConfirmPanel", 2500), (Screen(), Int("TOTAL_COIN_KEY")));
     }
@@ -286,7 +291,7 @@ public class MenuTests : HostTest
         Assert.False(Active("Canvas/CartrigdesPurchasedPopup"));
         Run("click BulletPurchasedUpButton\nclick BulletPurchasedUpButton\nclick BulletPurchasedUpButton");
         Assert.True(Active("Canvas/StockLimitPopup"));
-        Assert.Equal("2", TextOf("Canvas/BulletPurchasePanel/CartridgeText"));
+        Assert.Equal("1", TextOf("Canvas/BulletPurchasePanel/CartridgeText"));
         Run("click BulletPurchasedConfirmButton");
         Assert.True(Active("Canvas/NotEnoughCoinsPopup"));
         Assert.Equal((5, 118), (Int("TOTAL_COIN_KEY"), Int("BulletStock")));
@@ -375,5 +380,11 @@ public class MenuTests : HostTest
         Assert.Equal(7, Int("Energy"));
         Launch(("Claimed", 1), ("Energy", 2), ("Time", DateTime.Now.AddSeconds(-700).ToBinary().ToString()));
         Assert.Equal(4, Int("Energy"));
+        // Quitting 200 s into a countdown, then 100 s away, makes one refill.
+        Launch(("Claimed", 1), ("Energy", 5));
+        Run("wait 200\nquit");
+        DateTime saved = DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("Time")));
+        Launch(("Claimed", 1), ("Energy", 5), ("Time", saved.AddSeconds(-100).ToBinary().ToString()));
+        Assert.Equal(6, Int("Energy"));
     }
 }
