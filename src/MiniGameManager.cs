@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -51,11 +52,11 @@ public class MiniGameManager : MonoBehaviour
     void Update()
     {
         // Runs only while the main canvas and mini-game panel are showing and a spin date was
-        // saved; the date string is read each frame and must parse with Convert.ToDateTime.
+        // saved; the date string is read each frame in the month-first form it was saved in.
         if (maincanvas.activeSelf && PlayerPrefs.GetString("SpinDate") != string.Empty && minigamepanel.activeSelf)
         {
             DateTime enteredDate = System.DateTime.Now;
-            DateTime date2 = System.Convert.ToDateTime(PlayerPrefs.GetString("SpinDate"));
+            DateTime date2 = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             var date3 = date2.AddDays(1); // one days later
             // Time left until one day after the saved spin date; once the remaining hours, minutes
             // and seconds all reach zero or below, a free spin is granted and the clock restarts
@@ -66,7 +67,7 @@ public class MiniGameManager : MonoBehaviour
             if (difference.Hours < 1 && difference.Minutes <= 0 && difference.Seconds <= 0)
             {
                 print("aaaaaa");
-                PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+                PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                 PlayerPrefs.SetInt("SpinnerGame", PlayerPrefs.GetInt("SpinnerGame") + 1);
                 resettext();
             }
@@ -85,7 +86,7 @@ public class MiniGameManager : MonoBehaviour
         // it.
         if (PlayerPrefs.GetString("SpinDate") == string.Empty)
         {
-            PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+            PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
             firstspinpopup.SetActive(true);
             PlayerPrefs.SetInt("SpinnerGame", 1);
         }
@@ -93,7 +94,7 @@ public class MiniGameManager : MonoBehaviour
         {
             DateTime enteredDate = System.DateTime.Now;
             print(enteredDate);
-            DateTime date2 = System.Convert.ToDateTime(PlayerPrefs.GetString("SpinDate"));
+            DateTime date2 = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             print(date2);
             var date3 = date2.AddDays(1); // one days later
             print(date3);
@@ -110,7 +111,7 @@ public class MiniGameManager : MonoBehaviour
                 print("sss");
                 firstspinpopup.SetActive(true);
                 PlayerPrefs.SetInt("SpinnerGame", PlayerPrefs.GetInt("SpinnerGame")+1);
-                PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+                PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
             }
         }
         resettext();
@@ -162,7 +163,7 @@ public class MiniGameManager : MonoBehaviour
         clock.SetActive(true);
         if (PlayerPrefs.GetString("SpinDate") == string.Empty)
         {
-            PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+            PlayerPrefs.SetString("SpinDate", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
             print(PlayerPrefs.GetString("SpinDate"));
             minicanvas.SetActive(true);
             maincanvas.SetActive(false);

@@ -83,8 +83,9 @@ public class Spinner : MonoBehaviour, IDragHandler,IBeginDragHandler , IEndDragH
 			print (length);
 			speed = Mathf.Clamp (length, 0, 200);
 			print (speed);
-			// Locks out further drags until proceedquit clears the flag.
-			allowrotation = true;
+			// A swipe that gives some speed locks out further drags until proceedquit clears the
+			// flag.
+			allowrotation = speed > 0;
 		}
 	}
 

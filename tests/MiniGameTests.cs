@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,6 +36,18 @@ public class MiniGameTests : HostTest
         Assert.Equal(1, Int("SpinnerGame"));
         Run("wait 0.1");
         Assert.Equal("1", TextOf("Canvas/MiniGame/SpinText"));
+        // On a day-first device the saved date reads the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            OpenMiniGames(("SpinnerGame", 0), ("SpinDate", DateTime.Now.AddHours(-25).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
+            Assert.Equal(1, Int("SpinnerGame"));
+            Launch(("Claimed", 1));
+            Run("wait 4.5\nclick LaterButton\nclick MiniGameButton\nwait 0.1");
+            Assert.Matches(@"^23:59:\d\d$", TextOf("Canvas/MiniGame/Clock/TimeText"));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -43,7 +56,7 @@ public class MiniGameTests : HostTest
         Run("wait 8.5\nclick ClaimsButton\nclick SpinNowButton");
         Assert.Equal((0, 1), (Int("SpinnerGame"), Int("Swippopup")));
         Assert.True(Active("MiniGames/MiniCanvas/SpinnerCanvas/SwipePopup"));
-        Run("drag SpinnerGame 300 0");
+        Run("drag SpinnerGame 0 300\ndrag SpinnerGame 300 0");
         Assert.Equal(200f - 0.5f, GameObject.Find("SpinnerGame").GetComponent<Spinner>().speed, 1);
         Run("wait 10.5");
         Assert.Equal(1, Int("fullrangegun"));
