@@ -174,15 +174,15 @@ public class BagManager : MonoBehaviour
 				return;
 			}
 
-			GameObject popup2 = ScreenManager.GetChild("Canvas", "UpgradeBagPopup");
-			popup2.SetActive(true);
+			GameObject upgradePopup = ScreenManager.GetChild("Canvas", "UpgradeBagPopup");
+			upgradePopup.SetActive(true);
 			return;
         }
 
         if(stock <= 0)
         {
-        	GameObject popup3 = ScreenManager.GetChild("Canvas", "BuyCartridgesPopup");
-			popup3.SetActive(true);   
+        	GameObject buyPopup = ScreenManager.GetChild("Canvas", "BuyCartridgesPopup");
+			buyPopup.SetActive(true);   
 			return;
         }
 

@@ -17,7 +17,7 @@ public class Balloon : MonoBehaviour
     public float totaltime;
     private float temptime;
     public int score;
-    private int minut;
+    private int minute;
     private int second;
     public Text timetext;
     public Text scoretext;
@@ -77,13 +77,13 @@ public class Balloon : MonoBehaviour
         timeleft = totaltime - Time.timeSinceLevelLoad;
         // Floored to whole seconds; 61.7 s remaining shows as 01:01.
         second = (int)timeleft % 60;
-        minut = (int)timeleft / 60;
+        minute = (int)timeleft / 60;
 
-        timetext.text = string.Format("{0:00}:{1:00}", minut, second);
+        timetext.text = string.Format("{0:00}:{1:00}", minute, second);
 
         // Ends as soon as the floored remaining time reaches zero, less than a second before the
         // true end.
-        if (second <= 0 && minut <= 0)
+        if (second <= 0 && minute <= 0)
         {
             istimeover = true;
             CancelInvoke();
@@ -110,29 +110,29 @@ public class Balloon : MonoBehaviour
 
             Vector3 pos = camera.ScreenToWorldPoint(pointer.position);
 
-            RaycastHit2D ray = Physics2D.Raycast(pos, pointer.forward, 10f);
+            RaycastHit2D hit = Physics2D.Raycast(pos, pointer.forward, 10f);
 
-            if (ray)
+            if (hit)
             {
-                print(ray.transform.name);
-                if (ray.collider.tag == "RedBalloon")
+                print(hit.transform.name);
+                if (hit.collider.tag == "RedBalloon")
                 {
-                    Destroy(ray.transform.gameObject);
+                    Destroy(hit.transform.gameObject);
                     score += 10;
                 }
-                else if (ray.collider.tag == "BlueBalloon")
+                else if (hit.collider.tag == "BlueBalloon")
                 {
-                    Destroy(ray.transform.gameObject);
+                    Destroy(hit.transform.gameObject);
                     score += 5;
                 }
-                else if (ray.collider.tag == "YellowBalloon")
+                else if (hit.collider.tag == "YellowBalloon")
                 {
-                    Destroy(ray.transform.gameObject);
+                    Destroy(hit.transform.gameObject);
                     score += 1;
                 }
-                else if (ray.collider.tag == "GoldenBalloon")
+                else if (hit.collider.tag == "GoldenBalloon")
                 {
-                    Destroy(ray.transform.gameObject);
+                    Destroy(hit.transform.gameObject);
                     // A golden balloon adds no points; it moves the end time 2 seconds later.
                     totaltime += 2;
                 }

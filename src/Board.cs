@@ -67,17 +67,17 @@ public class Board : MonoBehaviour
 
             // The pointer's screen position is turned into world space and a short 2D ray is cast
             // from there to find what lies under it.
-            RaycastHit2D ray = Physics2D.Raycast(pos, pointer.forward, 10f);
+            RaycastHit2D hit = Physics2D.Raycast(pos, pointer.forward, 10f);
 
-            if (ray)
+            if (hit)
             {
-                print(ray.transform.name);
-                GameObject spotclone = Instantiate(spot, ray.point, spot.transform.rotation);
+                print(hit.transform.name);
+                GameObject spotclone = Instantiate(spot, hit.point, spot.transform.rotation);
                 // Parenting the mark to the hit object makes it move with the board; it is removed
                 // after 5 seconds.
-                spotclone.transform.parent = ray.transform;
+                spotclone.transform.parent = hit.transform;
                 Destroy(spotclone, 5);
-                prizedistribution(ray.transform.name);
+                prizedistribution(hit.transform.name);
                 bullets -= 1;
             }
             else

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Duck : MonoBehaviour {
 
 	Animation anim;
-	AudioSource audi;
+	AudioSource audioSource;
 
 	public AnimationClip flyAnim;
 	public AnimationClip deathAnim;
@@ -54,7 +54,7 @@ public class Duck : MonoBehaviour {
 		rotation = transform.rotation;
 
 		anim = GetComponent<Animation>();
-		audi = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 	}
 
 	// Use this for initialization
@@ -161,8 +161,8 @@ public class Duck : MonoBehaviour {
 				transform.parent = null;
 	
 			anim.Play(deathAnim.name);
-			audi.clip = deathAudio;
-			audi.Play();
+			audioSource.clip = deathAudio;
+			audioSource.Play();
 
 			// Special ducks open a reward mini-game instead of paying coins or score.
 			if (special) {
@@ -176,8 +176,8 @@ public class Duck : MonoBehaviour {
                     PlayerPrefs.SetInt("BalloonGame", PlayerPrefs.GetInt("BalloonGame") + 1);
                 }
                 anim.Play(deathAnim.name);
-				audi.clip = deathAudio;
-				audi.Play();
+				audioSource.clip = deathAudio;
+				audioSource.Play();
 
 				Invoke ("rewardegamepopup", 0f);
 			} else {
@@ -191,10 +191,10 @@ public class Duck : MonoBehaviour {
 				if (updateScore)
 					PlayerPrefs.SetInt ("CURRENT_SCORE_KEY", PlayerPrefs.GetInt ("CURRENT_SCORE_KEY") + score);
 				
-				GameObject obj = GameObject.FindWithTag("Player");
-				if (obj)
+				GameObject playerObject = GameObject.FindWithTag("Player");
+				if (playerObject)
 				{
-					Player player = obj.GetComponent<Player>();
+					Player player = playerObject.GetComponent<Player>();
 					if (player.isWaveMode)
 					{
 						// In wave mode each kill activates the next queued duck.
@@ -378,8 +378,8 @@ public class Duck : MonoBehaviour {
 					print ("speical hunt");
 					PlayerPrefs.SetInt("BoardGame",PlayerPrefs.GetInt("BoardGame") + 1);
 					anim.Play(deathAnim.name);
-					audi.clip = deathAudio;
-					audi.Play();
+					audioSource.clip = deathAudio;
+					audioSource.Play();
 					Destroy (gameObject,3.0f);
 				}
 				else

@@ -24,7 +24,7 @@ public class Duck2DManager : MonoBehaviour
     public float totaltime;
     private float temptime;
     private float timeleft;
-    private int minut;
+    private int minute;
     private int second;
     public Text timetext;
     private bool istimeover;
@@ -129,13 +129,13 @@ public class Duck2DManager : MonoBehaviour
         timeleft = totaltime - Time.timeSinceLevelLoad;
         // Casting before % and / floors the remaining time; 61.7 s shows as 01:01.
         second = (int)timeleft % 60;
-        minut = (int)timeleft / 60;
+        minute = (int)timeleft / 60;
 
-        timetext.text = string.Format("{0:00}:{1:00}", minut, second);
+        timetext.text = string.Format("{0:00}:{1:00}", minute, second);
 
         // Fires once the floored remaining time reaches zero, which is up to a second before the
         // real end.
-        if (second <= 0 && minut <= 0)
+        if (second <= 0 && minute <= 0)
         {
             istimeover = true;
             // Spawning stops before the reward is handed out, so no ducks appear after time is
@@ -154,13 +154,13 @@ public class Duck2DManager : MonoBehaviour
 			
 			Vector3 pos = camera.ScreenToWorldPoint(pointer.position);
 
-			RaycastHit2D ray = Physics2D.Raycast(pos, pointer.forward, 10f);
+			RaycastHit2D hit = Physics2D.Raycast(pos, pointer.forward, 10f);
 			
-			if(ray)
+			if(hit)
 			{
-				if(ray.collider.tag == "Duck2D")
+				if(hit.collider.tag == "Duck2D")
 				{
-					ray.collider.gameObject.GetComponent<Duck2DMovement>().die();
+					hit.collider.gameObject.GetComponent<Duck2DMovement>().die();
 					
 					
 					score += 5;

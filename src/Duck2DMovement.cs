@@ -11,7 +11,7 @@ public class Duck2DMovement : MonoBehaviour
     float minX, maxX;
     float minY, maxY;
     bool isleft;
-    bool isrigt;
+    bool isright;
 
     SpriteRenderer spriterenderer;
 
@@ -51,15 +51,15 @@ public class Duck2DMovement : MonoBehaviour
                 if (transform.position.x <= minX)
                 {
                     Duck2DManager.ducksalive--;
-                    disbaleobject();
+                    disableobject();
                 }
             }
-            if(isrigt)
+            if(isright)
             {
                 if (transform.position.x >= maxX)
                 {
                     Duck2DManager.ducksalive--;
-                    disbaleobject();
+                    disableobject();
                 }
             }
           
@@ -93,7 +93,7 @@ public class Duck2DMovement : MonoBehaviour
     public void changetoright()
     {
 
-        isrigt = true;
+        isright = true;
         spriterenderer = GetComponent<SpriteRenderer>();
         spriterenderer.flipX = true;
 
@@ -111,11 +111,11 @@ public class Duck2DMovement : MonoBehaviour
         Duck2DManager.ducksalive--;
 
         // The delay lets the fall and fade play before removal.
-        Invoke("disbaleobject", 3);
+        Invoke("disableobject", 3);
 
     }
 
-    void disbaleobject()
+    void disableobject()
     {
         Destroy(this.gameObject);
     }

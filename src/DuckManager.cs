@@ -38,8 +38,8 @@ public class DuckManager : MonoBehaviour {
 					// is valid.
 					int index = Random.Range (0, duckGroup.Length);
 
-					GameObject obj = (GameObject)Instantiate (duckGroup [index], routes [0].transform.position, Quaternion.identity);
-					obj.GetComponent<DuckGroup> ().Initialize (routes, lake);
+					GameObject group = Instantiate (duckGroup [index], routes [0].transform.position, Quaternion.identity);
+					group.GetComponent<DuckGroup> ().Initialize (routes, lake);
 
 					initialize = false;
 

@@ -9,7 +9,7 @@ public class Gun : MonoBehaviour
     /// </summary>
     public static int bulletcount=0;
     Animation anim;
-    AudioSource audi;
+    AudioSource audioSource;
 
     public AnimationClip idleAnim;
     public AnimationClip fireAnim;
@@ -89,9 +89,9 @@ public class Gun : MonoBehaviour
     void Awake()
     {
         anim = GetComponent<Animation>();
-        audi = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         // A missing "Sound" key reads as 0, so audio stays silent until that key is set.
-        audi.volume = PlayerPrefs.GetFloat("Sound");
+        audioSource.volume = PlayerPrefs.GetFloat("Sound");
     }
     void Start()
     {
@@ -111,11 +111,11 @@ public class Gun : MonoBehaviour
 
         if (useLaser)
         {
-            LineRenderer LR = gameObject.AddComponent<LineRenderer>();
-            LR.material = new Material(Shader.Find("Particles/Additive"));
-            LR.SetColors(Color.red, Color.yellow);
-            LR.SetWidth(0.02f, 0.02f);
-            LR.SetVertexCount(2);
+            LineRenderer lineRenderer = gameObject.AddComponent<LineRenderer>();
+            lineRenderer.material = new Material(Shader.Find("Particles/Additive"));
+            lineRenderer.SetColors(Color.red, Color.yellow);
+            lineRenderer.SetWidth(0.02f, 0.02f);
+            lineRenderer.SetVertexCount(2);
 
             // Needs a sibling of firingPosition named "RangePosition"; the laser end point is kept
             // range units ahead of the muzzle.
@@ -367,8 +367,8 @@ public class Gun : MonoBehaviour
             }
 
             anim.Play(fireAnim.name);
-            audi.clip = fireAudio;
-            audi.Play();
+            audioSource.clip = fireAudio;
+            audioSource.Play();
             DecreaseAmmo();
             // On the last round fire and pause buttons are hidden, and reload starts one second
             // after the fire animation; ReloadChamber or ReloadEnd turns them back on.
@@ -417,8 +417,8 @@ public class Gun : MonoBehaviour
         if (bag > 0)
         {
             anim.Play(reloadAnim.name);
-            audi.clip = reloadAudio;
-            audi.Play();
+            audioSource.clip = reloadAudio;
+            audioSource.Play();
 
             // Rounds are added only when the reload animation ends, so a shot pressed meanwhile is
             // refused by the IsPlaying check.
@@ -515,8 +515,8 @@ public class Gun : MonoBehaviour
 
     void ReloadAudio()
     {
-        audi.clip = reloadAudio;
-        audi.Play();
+        audioSource.clip = reloadAudio;
+        audioSource.Play();
     }
 
     //Additional Upgrades
@@ -564,7 +564,7 @@ public class Gun : MonoBehaviour
         // A missing key reads as 0, the base level; levels beyond the listed ones keep the
         // previous field value.
         int grip = PlayerPrefs.GetInt("Weapon1Grip");
-        int rang = PlayerPrefs.GetInt("Weapon1Range");
+        int rangeLevel = PlayerPrefs.GetInt("Weapon1Range");
 
         if (grip == 0)
         {
@@ -583,19 +583,19 @@ public class Gun : MonoBehaviour
             quickness = 0.4f;
         }
         // Range affects both lock ray length and bullet lifetime.
-        if (rang == 0)
+        if (rangeLevel == 0)
         {
             range = 20;
         }
-        else if (rang == 1)
+        else if (rangeLevel == 1)
         {
             range = 25;
         }
-        else if (rang == 2)
+        else if (rangeLevel == 2)
         {
             range = 30;
         }
-        else if (rang == 3)
+        else if (rangeLevel == 3)
         {
             range = 35;
         }
@@ -604,33 +604,33 @@ public class Gun : MonoBehaviour
 
     public void LoadWeapon2Upgrades()
     {
-        int rLevel = PlayerPrefs.GetInt("Weapon2Magazine");
+        int magazineLevel = PlayerPrefs.GetInt("Weapon2Magazine");
         int grip = PlayerPrefs.GetInt("Weapon2Grip");
-        int rang = PlayerPrefs.GetInt("Weapon2Range");
-        int pit = PlayerPrefs.GetInt("Weapon2Recoil");
+        int rangeLevel = PlayerPrefs.GetInt("Weapon2Range");
+        int recoilLevel = PlayerPrefs.GetInt("Weapon2Recoil");
 
         // Magazine level sets rounds per reload, 3 per level: level 0 is 3, level 5 is 18.
-        if (rLevel == 0)
+        if (magazineLevel == 0)
         {
             chamber = 3;
         }
-        else if (rLevel == 1)
+        else if (magazineLevel == 1)
         {
             chamber = 6;
         }
-        else if (rLevel == 2)
+        else if (magazineLevel == 2)
         {
             chamber = 9;
         }
-        else if (rLevel == 3)
+        else if (magazineLevel == 3)
         {
             chamber = 12;
         }
-        else if (rLevel == 4)
+        else if (magazineLevel == 4)
         {
             chamber = 15;
         }
-        else if (rLevel == 5)
+        else if (magazineLevel == 5)
         {
             chamber = 18;
         }
@@ -659,49 +659,49 @@ public class Gun : MonoBehaviour
         {
             quickness = 0.8f;
         }
-        if (rang == 0)
+        if (rangeLevel == 0)
         {
             range = 20;
         }
-        else if (rang == 1)
+        else if (rangeLevel == 1)
         {
             range = 25;
         }
-        else if (rang == 2)
+        else if (rangeLevel == 2)
         {
             range = 30;
         }
-        else if (rang == 3)
+        else if (rangeLevel == 3)
         {
             range = 35;
         }
-        else if (rang == 4)
+        else if (rangeLevel == 4)
         {
             range = 40;
         }
-        else if (rang == 5)
+        else if (rangeLevel == 5)
         {
             range = 50;
         }
 
         // Higher recoil level lowers the kick pitch; level 4 removes it.
-        if (pit == 0)
+        if (recoilLevel == 0)
         {
             jerkPitch = 15;
         }
-        else if (pit == 1)
+        else if (recoilLevel == 1)
         {
             jerkPitch = 9;
         }
-        else if (pit == 2)
+        else if (recoilLevel == 2)
         {
             jerkPitch = 6;
         }
-        else if (pit == 3)
+        else if (recoilLevel == 3)
         {
             jerkPitch = 3;
         }
-        else if (pit == 4)
+        else if (recoilLevel == 4)
         {
             jerkPitch = 0;
         }

@@ -51,10 +51,10 @@ public class LiveTime : MonoBehaviour
         // No saved time means no offline refill.
         if (string.IsNullOrEmpty(receive_time)) return;
         //가상시간(long)
-        long receive_rong = Convert.ToInt64(receive_time);
+        long receive_long = Convert.ToInt64(receive_time);
 
         //가상의 시간을 long 타입에서 DateTime 타입으로 바꿔줌
-        DateTime receive_date = DateTime.FromBinary(receive_rong);
+        DateTime receive_date = DateTime.FromBinary(receive_long);
         //실제 시간에서 가상시간을 빼서 시간간격을 구함
 
         TimeSpan ts = now.Subtract(receive_date);

@@ -194,8 +194,8 @@ public class MainMenu : MonoBehaviour
   void Update() {
     if (Input.GetKeyDown(KeyCode.L)) {
       // Debug shortcut: relies on the mover being the third child of MainMenuPanel.
-      Transform selectMode = GameObject.Find("MainMenuPanel").transform.GetChild(2);
-      selectMode.GetComponent<Move>().Activate();
+      Transform slide = GameObject.Find("MainMenuPanel").transform.GetChild(2);
+      slide.GetComponent<Move>().Activate();
     }
   }
 

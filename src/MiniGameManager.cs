@@ -55,13 +55,13 @@ public class MiniGameManager : MonoBehaviour
         // saved; the date string is read each frame in the month-first form it was saved in.
         if (maincanvas.activeSelf && PlayerPrefs.GetString("SpinDate") != string.Empty && minigamepanel.activeSelf)
         {
-            DateTime enteredDate = System.DateTime.Now;
-            DateTime date2 = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
-            var date3 = date2.AddDays(1); // one days later
+            DateTime now = System.DateTime.Now;
+            DateTime spinDate = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            var nextSpinDate = spinDate.AddDays(1); // one days later
             // Time left until one day after the saved spin date; once the remaining hours, minutes
             // and seconds all reach zero or below, a free spin is granted and the clock restarts
             // from now.
-            TimeSpan difference = date3 - enteredDate;
+            TimeSpan difference = nextSpinDate - now;
             // TimeSpan components carry the sign, so once the deadline passes Hours, Minutes and
             // Seconds go negative and this still matches.
             if (difference.Hours < 1 && difference.Minutes <= 0 && difference.Seconds <= 0)
@@ -92,13 +92,13 @@ public class MiniGameManager : MonoBehaviour
         }
         else
         {
-            DateTime enteredDate = System.DateTime.Now;
-            print(enteredDate);
-            DateTime date2 = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
-            print(date2);
-            var date3 = date2.AddDays(1); // one days later
-            print(date3);
-            TimeSpan difference = date3 - enteredDate;
+            DateTime now = System.DateTime.Now;
+            print(now);
+            DateTime spinDate = DateTime.ParseExact(PlayerPrefs.GetString("SpinDate"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            print(spinDate);
+            var nextSpinDate = spinDate.AddDays(1); // one days later
+            print(nextSpinDate);
+            TimeSpan difference = nextSpinDate - now;
             print(difference.Duration().ToString());
             print(difference.Hours.ToString());
             print(difference.Minutes.ToString());
@@ -256,9 +256,9 @@ public class MiniGameManager : MonoBehaviour
     /// 1 toggles the board info, any other value the balloon info; each call also flips the time
     /// scale, so calls must alternate open and close to keep the game unpaused.
     /// </summary>
-    public void infopressed(int num)
+    public void infopressed(int game)
     {
-        if (num == 1)
+        if (game == 1)
         {
             boardinfo.SetActive(!boardinfo.activeSelf);
         }

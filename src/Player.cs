@@ -746,8 +746,8 @@ public class Player : MonoBehaviour {
     	if(weaponupgrade)
     	{
     		FirebaseAnalytics.LogEvent("L_FAIL_UPGRADE","upgrade_popup",1);
-    		int a = PlayerPrefs.GetInt("WeaponIndex");
-	    	if(a==0)
+    		int weaponIndex = PlayerPrefs.GetInt("WeaponIndex");
+	    	if(weaponIndex==0)
 	    	{
 	    		if(PlayerPrefs.GetInt("Weapon1Grip")!=3 || PlayerPrefs.GetInt("Weapon1Range")!=3)
 		    	{		    		

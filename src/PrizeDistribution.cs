@@ -279,9 +279,9 @@ public class PrizeDistribution : MonoBehaviour
         // Cartridges beyond the restored capacity move back to the stock: bag 80 with capacity 20
         // leaves 20 in the bag and adds 60 to stock.
         if (PlayerPrefs.GetInt("Bag") > PlayerPrefs.GetInt("BagCapacity")) {
-            int deficitcart = (PlayerPrefs.GetInt("Bag") - PlayerPrefs.GetInt("BagCapacity"));
+            int excesscart = (PlayerPrefs.GetInt("Bag") - PlayerPrefs.GetInt("BagCapacity"));
             PlayerPrefs.SetInt("Bag", PlayerPrefs.GetInt("BagCapacity"));
-            PlayerPrefs.SetInt("BulletStock", PlayerPrefs.GetInt("BulletStock") + deficitcart);
+            PlayerPrefs.SetInt("BulletStock", PlayerPrefs.GetInt("BulletStock") + excesscart);
         } 
     }
 
@@ -296,29 +296,29 @@ public class PrizeDistribution : MonoBehaviour
     public void bagprize(int amount)
     {
         checkbag();
-        // Applies only while the new level is under 3, so k is 0 to 2 here and the capacity
+        // Applies only while the new level is under 3, so bagLevel is 0 to 2 here and the capacity
         // becomes 15, 20 or 50.
         if (PlayerPrefs.GetInt("BagUpgrade") + amount < 3)
         {
             PlayerPrefs.SetInt("BagUpgrade", PlayerPrefs.GetInt("BagUpgrade") + amount);
-            int k = PlayerPrefs.GetInt("BagUpgrade");
-            if (k == 0)
+            int bagLevel = PlayerPrefs.GetInt("BagUpgrade");
+            if (bagLevel == 0)
             {
                 PlayerPrefs.SetInt("BagCapacity", 15);
             }
-            else if (k == 1)
+            else if (bagLevel == 1)
             {
                 PlayerPrefs.SetInt("BagCapacity", 20);
             }
-            else if (k == 2)
+            else if (bagLevel == 2)
             {
                 PlayerPrefs.SetInt("BagCapacity", 50);
             }
-            else if(k == 3)
+            else if(bagLevel == 3)
             {
                 PlayerPrefs.SetInt("BagCapacity", 100);
             }
-            PlayerPrefs.SetInt("Index", k);
+            PlayerPrefs.SetInt("Index", bagLevel);
         }
 
         rewardmsg = "You Got " + amount + " Capacity Of Cartridges Bag";

@@ -4,7 +4,7 @@ using Firebase.Analytics;
 public class SpinDetection : MonoBehaviour
 {
     public Spinner spinner;
-    int num = 1;
+    int segment = 1;
     /// <summary>
     /// The segment under the detector is only recorded once the wheel slows below speed 2; segment
     /// objects must be named by integer or int.Parse throws.
@@ -13,8 +13,8 @@ public class SpinDetection : MonoBehaviour
     {
         if (spinner.speed < 2)
         {            
-            num = int.Parse(col.gameObject.name);
-            print(num);
+            segment = int.Parse(col.gameObject.name);
+            print(segment);
         }
     }
 
@@ -25,62 +25,62 @@ public class SpinDetection : MonoBehaviour
     void spinprize()
     {   
         
-        if (num == 1)
+        if (segment == 1)
         {
             FirebaseAnalytics.LogEvent("SPIN_ENG_2", "reward", 1 );
             PrizeDistribution.instance.energyprize(2);
         }
-        else if (num == 2)
+        else if (segment == 2)
         {
             FirebaseAnalytics.LogEvent("SPIN_ENG_5", "reward",1 );
             PrizeDistribution.instance.energyprize(5);
         }
-        else if (num == 3)
+        else if (segment == 3)
         {
             FirebaseAnalytics.LogEvent("SPIN_BLT_10", "reward", 1);
             PrizeDistribution.instance.cartridgesprize(10);
         }
-        else if (num == 4)
+        else if (segment == 4)
         {
             FirebaseAnalytics.LogEvent("SPIN_BLT_20", "reward", 1);
             PrizeDistribution.instance.cartridgesprize(20);
         }
-        else if (num == 5)
+        else if (segment == 5)
         {
             FirebaseAnalytics.LogEvent("SPIN_COIN_100", "reward", 1);
             PrizeDistribution.instance.coinsprize(100);
         }
-        else if (num == 6)
+        else if (segment == 6)
         {
             FirebaseAnalytics.LogEvent("SPIN_COIN_250", "reward", 1);
             PrizeDistribution.instance.coinsprize(250);
         }
-        else if (num == 7)
+        else if (segment == 7)
         {
             FirebaseAnalytics.LogEvent("SPIN_SPIN", "reward", 1);
             PrizeDistribution.instance.spinprize(1);
         }
-        else if (num == 8)
+        else if (segment == 8)
         {
             FirebaseAnalytics.LogEvent("SPIN_GUN_FULL", "reward", 1);
             PrizeDistribution.instance.fullupdatedgun();
         }
-        else if (num == 9)
+        else if (segment == 9)
         {
             FirebaseAnalytics.LogEvent("SPIN_BAG_FULL", "reward", 1);
             PrizeDistribution.instance.fullupdatedbag();
         }
-        else if (num == 10)
+        else if (segment == 10)
         {
             FirebaseAnalytics.LogEvent("SPIN_GUNRNG_FULL", "reward", 1);
             PrizeDistribution.instance.fullrangegun();
         }
-        else if (num == 11)
+        else if (segment == 11)
         {
             FirebaseAnalytics.LogEvent("SPIN_GUNGRIP_FULL", "reward", 1);
             PrizeDistribution.instance.fullgripgun();
         }
-        else if (num == 12)
+        else if (segment == 12)
         {
             FirebaseAnalytics.LogEvent("SPIN_GUNCPT_FULL", "reward", 1);
             PrizeDistribution.instance.fullcapacitygun();

@@ -11,7 +11,7 @@ public class Spinner : MonoBehaviour, IDragHandler,IBeginDragHandler , IEndDragH
 	
 	private float startpos;
 	private float endpos;
-	private float tempos;
+	private float temppos;
 	public float speed;
 	public Transform spinner;
 	public SpinDetection spindetection;
@@ -58,7 +58,7 @@ public class Spinner : MonoBehaviour, IDragHandler,IBeginDragHandler , IEndDragH
 		{
 			// Only the horizontal distance matters, so a vertical swipe gives almost no spin.
 			startpos = Mathf.Abs (data.position.x);
-			tempos = startpos; 
+			temppos = startpos; 
 			print (startpos);
 			// After two seconds the start point follows the finger once a second, so only the last
 			// second of a slow drag counts toward speed.
@@ -69,7 +69,7 @@ public class Spinner : MonoBehaviour, IDragHandler,IBeginDragHandler , IEndDragH
 		if (allowrotation == false)
 		{
 			print ("drag");
-			tempos = Mathf.Abs (data.position.x);
+			temppos = Mathf.Abs (data.position.x);
 		}
 	}
 	public void OnEndDrag(PointerEventData data){
@@ -91,7 +91,7 @@ public class Spinner : MonoBehaviour, IDragHandler,IBeginDragHandler , IEndDragH
 
 	void settemppos()
 	{
-		startpos = tempos;
+		startpos = temppos;
 		print ("temp :" + startpos);
 	}
 

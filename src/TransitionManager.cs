@@ -132,9 +132,9 @@ public class TransitionManager : MonoBehaviour {
         }
 
 		if (id == "StartButton") {
-            GameObject s1 = ScreenManager.SetActive("Canvas", "SelectModePanel");
-            s1.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
-            s1.GetComponent<ModeUnlocking>().Reset();
+            GameObject screen = ScreenManager.SetActive("Canvas", "SelectModePanel");
+            screen.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
+            screen.GetComponent<ModeUnlocking>().Reset();
         }
 
         if (id == "VideoAd")
@@ -159,13 +159,13 @@ public class TransitionManager : MonoBehaviour {
         }
 
         if (id == "ExitButton") {
-            GameObject s1 = ScreenManager.SetActive ("Canvas", "ExitPanel");
-            s1.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
+            GameObject screen = ScreenManager.SetActive ("Canvas", "ExitPanel");
+            screen.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
 		}
 
 		if (id == "NoButton") {
-            GameObject s1 = ScreenManager.SetActive ("Canvas", "MainMenuPanel");
-            s1.GetComponent<Escape> ().goBackPanel = "ExitPanel";
+            GameObject screen = ScreenManager.SetActive ("Canvas", "MainMenuPanel");
+            screen.GetComponent<Escape> ().goBackPanel = "ExitPanel";
 		}
 
 		if (id == "YesButton") {
@@ -178,8 +178,8 @@ public class TransitionManager : MonoBehaviour {
             Escape esc = FindObjectOfType<Escape>();
             string currentPanel = esc.name;
             print ("Goback " + currentPanel);
-            GameObject s1 = ScreenManager.SetActive ("Canvas", "SoundPanel");
-            s1.GetComponent<Escape>().goBackPanel = currentPanel;
+            GameObject screen = ScreenManager.SetActive ("Canvas", "SoundPanel");
+            screen.GetComponent<Escape>().goBackPanel = currentPanel;
 
             // A Sound value above 0 means on. The slider is shown only while sound is on.
             if (PlayerPrefs.GetFloat("Sound") > 0f)
@@ -213,8 +213,8 @@ public class TransitionManager : MonoBehaviour {
         }
 
 		if (id == "ShareButton") {
-			GameObject bg = ScreenManager.SetActive ("Canvas", "SharePopup");
-			bg.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
+			GameObject screen = ScreenManager.SetActive ("Canvas", "SharePopup");
+			screen.GetComponent<Escape> ().goBackPanel = "MainMenuPanel";
 		}
 
 		// Turning sound off stores 0. Turning it on stores 1, not the earlier slider value.
@@ -275,31 +275,31 @@ public class TransitionManager : MonoBehaviour {
 		if (id == "StoreButton") {
             FirebaseAnalytics.LogEvent("Shop", "shop", 1);
             var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "InAppPurchasePanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "InAppPurchasePanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "CoinsPlusButton") {
             var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "CoinsPanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "CoinsPanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "EnergyPlusButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "EnergyPanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "EnergyPanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "EarnFreeCoinsButton") {
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "EarnFreeCoinsPanel");
-			s1.GetComponent<Escape> ().goBackPanel = "CoinsPanel";
+			GameObject screen = ScreenManager.SetActive ("Canvas", "EarnFreeCoinsPanel");
+			screen.GetComponent<Escape> ().goBackPanel = "CoinsPanel";
 		}
 
 		if (id == "InAppPurchasesButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "InAppPurchasePanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "InAppPurchasePanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "RateButton") {
@@ -368,11 +368,11 @@ public class TransitionManager : MonoBehaviour {
 
 		if (id == "EnergyBuyButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "EnergyConfirmPanel");
+			GameObject screen = ScreenManager.SetActive ("Canvas", "EnergyConfirmPanel");
 			// Reload runs before the back target is set, so the counter shows fresh values when
 			// the panel opens.
-			s1.GetComponent<Energy> ().Reload ();
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			screen.GetComponent<Energy> ().Reload ();
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "EnergyUpButton") {
@@ -426,8 +426,8 @@ public class TransitionManager : MonoBehaviour {
 			} else
 			{
 				var currentPanel = ScreenManager.Instance.CurrentScreen;
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}			
 		}
 
@@ -442,12 +442,12 @@ public class TransitionManager : MonoBehaviour {
 				
 				int weaponIndex = PlayerPrefs.GetInt("WeaponIndex");
 				if (weaponIndex == 0) {
-					GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
-                    s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+					GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
+                    screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                     showgun1limitedupdates();
                 } else {
-					GameObject s1 = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
-                    s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+					GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
+                    screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                     showgun2limitedupdates();
                 }
             } else {
@@ -459,9 +459,9 @@ public class TransitionManager : MonoBehaviour {
 					PlayerPrefs.Save ();
 					ScreenManager.GetChild ("Canvas", "LakeUnlockedPopup").SetActive (true);
 				} else {
-					GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-					s1.SetActive (true);
-					s1.GetComponent<Escape> ().goBackPanel = "SelectModePanel";
+					GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+					screen.SetActive (true);
+					screen.GetComponent<Escape> ().goBackPanel = "SelectModePanel";
 				}
 
 			}
@@ -477,12 +477,12 @@ public class TransitionManager : MonoBehaviour {
 
 				int weaponIndex = PlayerPrefs.GetInt("WeaponIndex");
 				if (weaponIndex == 0) {
-					GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
-                    s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+					GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
+                    screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                     showgun1limitedupdates();
                 } else {
-					GameObject s1 = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
-                    s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+					GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
+                    screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                     showgun2limitedupdates();
 
                 }
@@ -498,9 +498,9 @@ public class TransitionManager : MonoBehaviour {
 						PlayerPrefs.Save ();
 						ScreenManager.GetChild ("Canvas", "JungleUnlockedPopup").SetActive (true);
 					} else {
-						GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-						s1.SetActive (true);
-						s1.GetComponent<Escape> ().goBackPanel = "SelectModePanel";
+						GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+						screen.SetActive (true);
+						screen.GetComponent<Escape> ().goBackPanel = "SelectModePanel";
 					}
 				} else {
 					ScreenManager.GetChild ("Canvas", "JungleLockedPopup").SetActive (true);
@@ -518,12 +518,12 @@ public class TransitionManager : MonoBehaviour {
 			if (currentCoins >= 1500f) {
 				PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentCoins - 1500);
 				PlayerPrefs.SetInt("Weapon1Unlocked", 1);
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "SelectWeapon1Panel");
-                s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+				GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon1Panel");
+                screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                 showgun1limitedupdates();
             } else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -533,12 +533,12 @@ public class TransitionManager : MonoBehaviour {
 			// Weapon 2 uses the same gate as the jungle. Below 4 it opens the locked panel instead
 			// of the buy or select panel.
 			if (lastLevelUnlocked > 3) {
-				GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon2Unlocked") == 0) ? "SelectWeapon2ConfirmPanel" : "SelectWeapon2Panel");
-                s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+				GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon2Unlocked") == 0) ? "SelectWeapon2ConfirmPanel" : "SelectWeapon2Panel");
+                screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                 showgun2limitedupdates();
             } else {
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "SelectWeapon2LockedPanel");
-                s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+				GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon2LockedPanel");
+                screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
             }
 		}
 
@@ -548,8 +548,8 @@ public class TransitionManager : MonoBehaviour {
 			// Bag1 is set to 1 just before it is read, so this always opens BagConfirmPanel and
 			// never BagPurchasePanel.
 			PlayerPrefs.SetInt ("Bag1", 1);
-			GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Bag1") == 0) ? "BagPurchasePanel" : "BagConfirmPanel");
-			s1.GetComponent<Escape> ().goBackPanel = "SelectWeapon1Panel";
+			GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Bag1") == 0) ? "BagPurchasePanel" : "BagConfirmPanel");
+			screen.GetComponent<Escape> ().goBackPanel = "SelectWeapon1Panel";
             showbaglimitedupdates();
         }
 
@@ -572,8 +572,8 @@ public class TransitionManager : MonoBehaviour {
 					Upgrade upgrade = control.GetComponent<Upgrade> ();
 					upgrade.UpgradeWeapon ();
 				} else {
-					GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-					s1.SetActive (true);
+					GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+					screen.SetActive (true);
 				}
 			}
 		}
@@ -592,8 +592,8 @@ public class TransitionManager : MonoBehaviour {
 					Upgrade upgrade = control.GetComponent<Upgrade> ();
 					upgrade.UpgradeWeapon ();
 				} else {
-					GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-					s1.SetActive (true);
+					GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+					screen.SetActive (true);
 				}
 			}
 		}
@@ -603,24 +603,24 @@ public class TransitionManager : MonoBehaviour {
 			if (currentCoins >= 2200) {
 				PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentCoins - 2200);
 				PlayerPrefs.SetInt("Weapon2Unlocked", 1);
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
-                s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+				GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon2Panel");
+                screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
                 showgun2limitedupdates();
             } else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
 		if (id == "Weapon2PreviousWeaponButton") {
-			GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
-            s1.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+			GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Weapon1Unlocked") == 0) ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
+            screen.GetComponent<Escape>().goBackPanel = "SelectModePanel";
         }
 
 		if (id == "Weapon2NextButton") {
 			PlayerPrefs.SetInt("WeaponIndex", 1);
-			GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Bag1") == 0) ? "BagPurchasePanel" : "BagConfirmPanel");
-			s1.GetComponent<Escape> ().goBackPanel = "SelectWeapon2Panel";
+			GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetInt ("Bag1") == 0) ? "BagPurchasePanel" : "BagConfirmPanel");
+			screen.GetComponent<Escape> ().goBackPanel = "SelectWeapon2Panel";
             showbaglimitedupdates();
         }
 
@@ -631,8 +631,8 @@ public class TransitionManager : MonoBehaviour {
 				Upgrade upgrade = control.GetComponent<Upgrade> ();
 				upgrade.UpgradeWeapon ();
 			} else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -643,8 +643,8 @@ public class TransitionManager : MonoBehaviour {
 				Upgrade upgrade = control.GetComponent<Upgrade> ();
 				upgrade.UpgradeWeapon ();
 			} else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -655,8 +655,8 @@ public class TransitionManager : MonoBehaviour {
 				Upgrade upgrade = control.GetComponent<Upgrade> ();
 				upgrade.UpgradeWeapon ();
 			} else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -667,26 +667,26 @@ public class TransitionManager : MonoBehaviour {
 				Upgrade upgrade = control.GetComponent<Upgrade> ();
 				upgrade.UpgradeWeapon ();
 			} else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
 		if (id == "WeaponUpdateButton") {
 			var weaponIndex = PlayerPrefs.GetInt ("WeaponIndex");
 			if (weaponIndex == 0) {
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "Weapon1Update");
-				s1.GetComponent<Escape> ().goBackPanel = "WeaponUpdatePopup";
+				GameObject screen = ScreenManager.SetActive ("Canvas", "Weapon1Update");
+				screen.GetComponent<Escape> ().goBackPanel = "WeaponUpdatePopup";
 			} else {
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "Weapon2Update");
-				s1.GetComponent<Escape> ().goBackPanel = "WeaponUpdatePopup";
+				GameObject screen = ScreenManager.SetActive ("Canvas", "Weapon2Update");
+				screen.GetComponent<Escape> ().goBackPanel = "WeaponUpdatePopup";
 			}
 		}
 
 		if (id == "BulletPlusButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "BulletPurchasePanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "BulletPurchasePanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "BulletPurchasedUpButton") {
@@ -737,12 +737,12 @@ public class TransitionManager : MonoBehaviour {
 				// The back target of dependencies[0] is copied onto BagConfirmPanel, so backing
 				// out skips the purchase panel.
 				string previousPanel = transit.dependencies [0].GetComponent<Escape> ().goBackPanel;
-				GameObject s1 = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
-				s1.GetComponent<Escape> ().goBackPanel = previousPanel;
+				GameObject screen = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
+				screen.GetComponent<Escape> ().goBackPanel = previousPanel;
                 showbaglimitedupdates();
             } else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -753,8 +753,8 @@ public class TransitionManager : MonoBehaviour {
 			if (currentCoins >= transit.dependencies[0].GetComponent<BagManager>().GetRequiredCoins()) {
 				transit.dependencies[0].GetComponent<BagManager>().Upgrade();
 			} else {
-				GameObject s1 = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
-				s1.SetActive (true);
+				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
+				screen.SetActive (true);
 			}
 		}
 
@@ -766,8 +766,8 @@ public class TransitionManager : MonoBehaviour {
 			// In the MainMenu scene, the bag screen always leads on to wave or infinity selection.
 			// In other scenes the path depends on where the bag screen was opened from.
 			if(SceneManager.GetActiveScene().name == "MainMenu") 	{			
-				GameObject s1 = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetString ("SceneName") == "WaveMode") ? "SelectWavePanel" : "SelectInfinityPanel");
-				s1.GetComponent<Escape> ().goBackPanel = "BagConfirmPanel";
+				GameObject screen = ScreenManager.SetActive ("Canvas", (PlayerPrefs.GetString ("SceneName") == "WaveMode") ? "SelectWavePanel" : "SelectInfinityPanel");
+				screen.GetComponent<Escape> ().goBackPanel = "BagConfirmPanel";
 			}
 			else {
 				var previousPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape> ().goBackPanel;
@@ -813,8 +813,8 @@ public class TransitionManager : MonoBehaviour {
                 {
                     // Fallback when the bag screen came from neither the HUD nor the rewarded game
                     // popup. Back then goes to BagPanel.
-                    GameObject s1 = ScreenManager.SetActive("Canvas", (PlayerPrefs.GetString("SceneName") == "WaveMode") ? "SelectWavePanel" : "SelectInfinityPanel");
-                    s1.GetComponent<Escape>().goBackPanel = "BagPanel";
+                    GameObject screen = ScreenManager.SetActive("Canvas", (PlayerPrefs.GetString("SceneName") == "WaveMode") ? "SelectWavePanel" : "SelectInfinityPanel");
+                    screen.GetComponent<Escape>().goBackPanel = "BagPanel";
                 }
 			}
 		}
@@ -1720,31 +1720,31 @@ public class TransitionManager : MonoBehaviour {
 
 		if (id == "GetCartridgesButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
+			GameObject screen = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
 			// The screen label GamePlay is mapped to HudPanel as the back target.
-			s1.GetComponent<Escape> ().goBackPanel = (currentPanel == "GamePlay") ? "HudPanel" : currentPanel;
+			screen.GetComponent<Escape> ().goBackPanel = (currentPanel == "GamePlay") ? "HudPanel" : currentPanel;
 			// Escape is turned off on the bag screen opened from here, so it stays open until one
 			// of its own buttons is used.
-			s1.GetComponent<Escape>().enabled = false;
+			screen.GetComponent<Escape>().enabled = false;
             showbaglimitedupdates();
         }
 
 		if (id == "GetCartridgesButton1") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "BulletPurchasePanel");
-			s1.GetComponent<Escape> ().goBackPanel = (currentPanel == "GamePlay") ? "HudPanel" : currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "BulletPurchasePanel");
+			screen.GetComponent<Escape> ().goBackPanel = (currentPanel == "GamePlay") ? "HudPanel" : currentPanel;
 		}
 
 		if (id == "GetEnergyButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "EnergyConfirmPanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "EnergyConfirmPanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "GetCoinsButton") {
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "CoinsPanel");
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			GameObject screen = ScreenManager.SetActive ("Canvas", "CoinsPanel");
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
 		}
 
 		if (id == "InactiveButton") {
@@ -1755,11 +1755,11 @@ public class TransitionManager : MonoBehaviour {
 		if (id == "InactiveButton1") {
 			control.GetComponent<ButtonTransition> ().dependencies [0].SetActive (false);
 			var currentPanel = ScreenManager.Instance.CurrentScreen;
-			GameObject s1 = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
+			GameObject screen = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
 			// SetActive is repeated on the returned panel. The back target becomes the screen that
 			// was current before the switch.
-			s1.SetActive (true);
-			s1.GetComponent<Escape> ().goBackPanel = currentPanel;
+			screen.SetActive (true);
+			screen.GetComponent<Escape> ().goBackPanel = currentPanel;
             showbaglimitedupdates();
 		}
 
@@ -1786,8 +1786,8 @@ public class TransitionManager : MonoBehaviour {
         {
             var currentPanel = ScreenManager.Instance.CurrentScreen;
             print(currentPanel);
-            GameObject s1 = ScreenManager.SetActive("Canvas", "MiniGame");
-            s1.GetComponent<Escape>().goBackPanel = currentPanel;
+            GameObject screen = ScreenManager.SetActive("Canvas", "MiniGame");
+            screen.GetComponent<Escape>().goBackPanel = currentPanel;
             GameObject.Find("MiniGames").GetComponent<MiniGameManager>().resettext();
             GameObject.Find("MiniCamera").GetComponent<Camera>().enabled = true;
         }
