@@ -161,7 +161,6 @@ public class BagManager : MonoBehaviour
     public void AddCartridge()
     {
         int stock = PlayerPrefs.GetInt("BulletStock");
-        int final = Mathf.Min(index==-1?7:capacities[index], stock);
 
         // The bag-full check comes before the stock check, so a full bag shows the limit or
         // upgrade popup even when stock is empty.

@@ -103,52 +103,52 @@ public class Board : MonoBehaviour
             Debug.Log("000");
             PrizeDistribution.instance.zeroreward("Shot Missed");
         }
-        else if (name == 1.ToString())
+        else if (name == "1")
         {
             FirebaseAnalytics.LogEvent("BRD_ENG_2", "reward", 1);
             PrizeDistribution.instance.energyprize(2);
         }
-        else if (name == 2.ToString())
+        else if (name == "2")
         {
             FirebaseAnalytics.LogEvent("BRD_ENG_5", "reward", 1);
             PrizeDistribution.instance.energyprize(5);
         }
-        else if (name == 3.ToString())
+        else if (name == "3")
         {
             FirebaseAnalytics.LogEvent("BRD_BLT_10", "reward", 1);
             PrizeDistribution.instance.cartridgesprize(10);
         }
-        else if (name == 4.ToString())
+        else if (name == "4")
         {
             FirebaseAnalytics.LogEvent("BRD_BLT_20", "reward", 1);
             PrizeDistribution.instance.cartridgesprize(20);
         }
-        else if (name == 5.ToString())
+        else if (name == "5")
         {
             FirebaseAnalytics.LogEvent("BRD_COIN_100", "reward", 1);
             PrizeDistribution.instance.coinsprize(100);
         }
-        else if (name ==6.ToString())
+        else if (name == "6")
         {
             FirebaseAnalytics.LogEvent("BRD_COIN_250", "reward", 1);
             PrizeDistribution.instance.coinsprize(250);
         }
-        else if (name ==7.ToString())
+        else if (name == "7")
         {
             FirebaseAnalytics.LogEvent("BRD_COIN_500", "reward", 1);
             PrizeDistribution.instance.coinsprize(500);
         }
-        else if (name == 8.ToString())
+        else if (name == "8")
         {
             FirebaseAnalytics.LogEvent("BRD_SPIN", "reward", 1);
             PrizeDistribution.instance.spinprize(1);
         }
-        else if (name == 9.ToString())
+        else if (name == "9")
         {
             FirebaseAnalytics.LogEvent("BRD_GUN_FULL", "reward", 1);
             PrizeDistribution.instance.fullupdatedgun();
         }
-        else if (name == 10.ToString())
+        else if (name == "10")
         {
             FirebaseAnalytics.LogEvent("BRD_BAG_FULL", "reward", 1);
             PrizeDistribution.instance.fullupdatedbag();

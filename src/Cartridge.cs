@@ -21,7 +21,7 @@ public class Cartridge : MonoBehaviour
         price = 0;
 
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
     public void Add()
@@ -42,7 +42,7 @@ public class Cartridge : MonoBehaviour
         price += coinsPerBullet;
 
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
     public void Subtract()
@@ -54,7 +54,7 @@ public class Cartridge : MonoBehaviour
         price -= coinsPerBullet;
 
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
     public int GetCoins()

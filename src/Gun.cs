@@ -180,7 +180,6 @@ public class Gun : MonoBehaviour
         // upgrade.
         if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range))
         {
-            GameObject target = hit.transform.root.gameObject;
             GameObject visibleTarget = hit.transform.gameObject;
 
             if (visibleTarget.tag == "Duck")
@@ -381,10 +380,9 @@ public class Gun : MonoBehaviour
 
             // While prediction is on the special bullet is used, and it becomes source for the
             // homing and hit test.
-            GameObject b = Instantiate(prediction ? specialBullet : primaryBullet, firingPosition.position, firingPosition.rotation) as GameObject;
-            source = b;
+            source = Instantiate(prediction ? specialBullet : primaryBullet, firingPosition.position, firingPosition.rotation);
             // Lifetime gives travel of exactly range units; speed must be non-zero.
-            Destroy(b, range / b.GetComponent<Bullet>().speed);
+            Destroy(source, range / source.GetComponent<Bullet>().speed);
 
             if (useJerk)
             {

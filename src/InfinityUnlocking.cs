@@ -27,15 +27,14 @@ public class InfinityUnlocking : MonoBehaviour
                 for(int i = 0; i < buttons.Length; i++)
                 {
                     GameObject button = buttons[i];
-                    int index = i;
 
                     // With LastStateUnlocked 3, buttons 0 and 1 are still and button 2 animates.
-                    if (index < PlayerPrefs.GetInt("LastStateUnlocked") - 1)
+                    if (i < PlayerPrefs.GetInt("LastStateUnlocked") - 1)
                     {
                         button.SetActive(true);
                         button.transform.Find("Name").GetComponent<Animator>().enabled = false;
                     }
-                    else if (index == PlayerPrefs.GetInt("LastStateUnlocked") - 1)
+                    else if (i == PlayerPrefs.GetInt("LastStateUnlocked") - 1)
                     {
                         button.SetActive(true);
                         button.transform.Find("Name").GetComponent<Animator>().enabled = true;

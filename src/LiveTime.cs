@@ -87,13 +87,13 @@ public class LiveTime : MonoBehaviour
 
 
 
-        if (PlayerPrefs.GetInt("Energy") < 7)
+        if (PlayerPrefs.GetInt("Energy") < MaxEnergy)
         {
 
             // 2100 s or more away fills energy to 7 regardless of refillTime.
             if (seconds >= 2100)
             {
-                PlayerPrefs.SetInt("Energy", 7);
+                PlayerPrefs.SetInt("Energy", MaxEnergy);
             }
             else
             {

@@ -757,7 +757,7 @@ public class Player : MonoBehaviour {
 				}
 		    	else
 		    	{
-		    		GameObject popup = ScreenManager.SetActive("Canvas","GameOverPanel");
+		    		ScreenManager.SetActive("Canvas","GameOverPanel");
 		    	}
 	    	}
 	    	else
@@ -769,13 +769,13 @@ public class Player : MonoBehaviour {
 				}
 		    	else
 		    	{
-		    		GameObject popup = ScreenManager.SetActive("Canvas","GameOverPanel");
+		    		ScreenManager.SetActive("Canvas","GameOverPanel");
 		    	}
 	    	}
     	}
     	else
     		{
-    			GameObject popup = ScreenManager.SetActive("Canvas","GameOverPanel");
+    			ScreenManager.SetActive("Canvas","GameOverPanel");
     		}
     }
 

@@ -387,11 +387,8 @@ public class TransitionManager : MonoBehaviour {
 		}
 
 		if (id == "EnergyConfirmButton") {
-			// EnergyConfirmButton expects dependencies[0] to carry Energy and Escape. Slots 1 and
-			// 2 are read but not used past this point.
+			// EnergyConfirmButton expects dependencies[0] to carry Energy and Escape.
 			Energy energyToPurchase = transit.dependencies[0].GetComponent<Energy>();
-			GameObject energyConfirmPanel = transit.dependencies [1];
-			GameObject notEnoughCoinsPopup = transit.dependencies [2];
 
 			// Returns without charging when the chosen amount equals the stored Energy value. With
 			// Energy at 3, choosing 3 does nothing.
@@ -401,10 +398,6 @@ public class TransitionManager : MonoBehaviour {
 			int currentCoins = PlayerPrefs.GetInt ("TOTAL_COIN_KEY");
 			if (currentCoins >= energyToPurchase.GetCoins()) 
 			{
-				int currentEnergies = PlayerPrefs.GetInt("Energy");
-				int newEnergies = currentEnergies + energyToPurchase.GetEnergiesPurchased();
-				if (newEnergies > 7)
-					newEnergies = 7;
 				PlayerPrefs.SetInt ("Energy", energyToPurchase.GetEnergiesPurchased());
 				// Takes the price from the stored coins. For example, 500 coins and a price of 200
 				// leave 300.
@@ -425,7 +418,6 @@ public class TransitionManager : MonoBehaviour {
                 }
 			} else
 			{
-				var currentPanel = ScreenManager.Instance.CurrentScreen;
 				GameObject screen = ScreenManager.GetChild ("Canvas", "NotEnoughCoinsPopup");
 				screen.SetActive (true);
 			}			
@@ -513,9 +505,7 @@ public class TransitionManager : MonoBehaviour {
 
 		if (id == "Weapon1ConfirmButton") {
 			int currentCoins = PlayerPrefs.GetInt("TOTAL_COIN_KEY");
-			// The int balance is compared against a float literal. The result is the same as
-			// comparing against 1500 as an int.
-			if (currentCoins >= 1500f) {
+			if (currentCoins >= 1500) {
 				PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentCoins - 1500);
 				PlayerPrefs.SetInt("Weapon1Unlocked", 1);
 				GameObject screen = ScreenManager.SetActive ("Canvas", "SelectWeapon1Panel");
@@ -715,7 +705,6 @@ public class TransitionManager : MonoBehaviour {
 				// purchased gives 113.
 				PlayerPrefs.SetInt ("BulletStock", PlayerPrefs.GetInt ("BulletStock") + cartridgesToPurchase.GetBulletsPurchased ());
 				cartridgesToPurchase.Reset ();
-				var currentPanel = ScreenManager.Instance.CurrentScreen;
 				GameObject purchasedPopup = ScreenManager.GetChild ("Canvas", "CartrigdesPurchasedPopup");
 				purchasedPopup.SetActive (true);
 			} else {
@@ -835,7 +824,6 @@ public class TransitionManager : MonoBehaviour {
 				// from line 731, because this code never turns it back on.
 				PlayerPrefs.SetInt ("Energy", (PlayerPrefs.GetInt ("Energy") - 1));
 			} else {
-				var currentPanel = ScreenManager.Instance.CurrentScreen;
 				GameObject noEnergyPopup = ScreenManager.GetChild ("Canvas", "NoMoreEnergyPopup");
 				noEnergyPopup.SetActive (true);
 			}
@@ -868,7 +856,6 @@ public class TransitionManager : MonoBehaviour {
 				browseSceneTransition.GetComponent<Loading> ().sceneName = SceneManager.GetActiveScene ().name;
 				browseSceneTransition.GetComponent<Loading> ().Release ();
 			} else {
-				var currentPanel = ScreenManager.Instance.CurrentScreen;
 				GameObject noEnergyPopup = ScreenManager.GetChild ("Canvas", "NoMoreEnergyPopup");
 				noEnergyPopup.SetActive (true);
 			}
@@ -884,7 +871,6 @@ public class TransitionManager : MonoBehaviour {
                 background.GetComponent<Move>().Activate();
 				PlayerPrefs.SetInt ("Energy", (PlayerPrefs.GetInt ("Energy") - 1));
 			} else {
-				var currentPanel = ScreenManager.Instance.CurrentScreen;
 				GameObject noEnergyPopup = ScreenManager.GetChild ("Canvas", "NoMoreEnergyPopup");
 				noEnergyPopup.SetActive (true);
 			}

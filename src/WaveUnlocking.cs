@@ -52,18 +52,16 @@ public class WaveUnlocking : MonoBehaviour
                         GameObject button = buttons[i];
                         ButtonTransition bt = button.GetComponent<ButtonTransition>();
 
-                        int index = i;
-
                         // Buttons below the stored count are finished waves, the one at the count
                         // is the next playable wave and animates, the rest are locked. Example:
                         // stored 2 gives buttons 0 and 1 done, 2 current, 3 and up locked.
-                        if (index < waveLevelLastLevelUnlocked)
+                        if (i < waveLevelLastLevelUnlocked)
                         {
                             button.GetComponent<Image>().sprite = bt.unpressed;
                             button.GetComponent<Animator>().enabled = false;
                             bt.locked = false;
                         }
-                        else if (index == waveLevelLastLevelUnlocked)
+                        else if (i == waveLevelLastLevelUnlocked)
                         {
                             button.GetComponent<Image>().sprite = bt.unpressed;
                             button.GetComponent<Animator>().enabled = true;
