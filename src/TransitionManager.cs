@@ -46,7 +46,7 @@ public class TransitionManager : MonoBehaviour {
 		if (transit && transit.useTransition) {
 			
 			// The button stays non-interactable for the whole transition, so a second tap cannot
-			// start another coroutine for the same control until line 53.
+			// start another coroutine for the same control until both waits are over.
 			control.GetComponent<Button>().interactable = false; 
 
 			// This flag is static, so it is shared by every TransitionManager and every button.
@@ -426,8 +426,8 @@ public class TransitionManager : MonoBehaviour {
 		if (id == "LakeButton") {
 			
 			int lakeUnlocked = PlayerPrefs.GetInt("Map1Unlocked");
-            // Weapon1Unlocked is written as 1 before the map check, so the choice at line 386
-            // always resolves to SelectWeapon1Panel.
+            // Weapon1Unlocked is written as 1 before the map check, so the weapon panel
+            // choice below always resolves to SelectWeapon1Panel.
             PlayerPrefs.SetInt("Weapon1Unlocked", 1);
 
             if (lakeUnlocked == 1) {
@@ -820,8 +820,8 @@ public class TransitionManager : MonoBehaviour {
 				control.GetComponent<Button>().interactable = false;
 				GameObject background = transit.dependencies [0];
 				background.GetComponent<Move> ().Activate();
-				// Energy is spent after the background Move starts. The hunt button stays disabled
-				// from line 731, because this code never turns it back on.
+				// Energy is spent after the background Move starts. The hunt button stays disabled,
+				// because this code never turns it back on.
 				PlayerPrefs.SetInt ("Energy", (PlayerPrefs.GetInt ("Energy") - 1));
 			} else {
 				GameObject noEnergyPopup = ScreenManager.GetChild ("Canvas", "NoMoreEnergyPopup");
@@ -1758,8 +1758,8 @@ public class TransitionManager : MonoBehaviour {
 				panel = ScreenManager.SetActive ("Canvas", "BagConfirmPanel");
                 showbaglimitedupdates();
             } else {
-				// Uses the panel that GoBack returns. If GoBack returned null, line 1631 would
-				// throw.
+				// Uses the panel that GoBack returns. If GoBack returned null, the BagManager
+				// check below would throw.
 				panel = transit.dependencies [1].GetComponent<Escape> ().GoBack ();
 			}
 
