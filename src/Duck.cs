@@ -179,7 +179,7 @@ public class Duck : MonoBehaviour {
 				audioSource.clip = deathAudio;
 				audioSource.Play();
 
-				Invoke ("rewardegamepopup", 0f);
+				Invoke ("rewardedgamepopup", 0f);
 			} else {
 				if (PlayerPrefs.GetString ("SceneName") == "InfinityMode") {
 					print ("level 2");
@@ -217,7 +217,7 @@ public class Duck : MonoBehaviour {
 
 	}
 
-	void rewardegamepopup()
+	void rewardedgamepopup()
 	{
 		// The popup opens only while the level target is not yet met.
 		if (Variable.Killed < Variable.Target)

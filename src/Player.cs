@@ -64,53 +64,53 @@ public class Player : MonoBehaviour {
 		if (isWaveMode) {
 			FirebaseAnalytics.LogEvent("Wave_Played","wave",1);
 			
-			int i = PlayerPrefs.GetInt("WaveIndex");
-			FirebaseAnalytics.LogEvent("L1_W"+(i+1)+"_play","levelwave",1);
-			if(i==0)
+			int waveIndex = PlayerPrefs.GetInt("WaveIndex");
+			FirebaseAnalytics.LogEvent("L1_W"+(waveIndex+1)+"_play","levelwave",1);
+			if(waveIndex==0)
 			{
  				StartWave1();
 			}
-			else if(i==1)
+			else if(waveIndex==1)
 			{
  				StartWave2();
 			}
-			else if(i==2)
+			else if(waveIndex==2)
 			{
  				StartWave3();
 			}
-			else if(i==3)
+			else if(waveIndex==3)
 			{
  				StartWave4();
 			}
-			else if(i==4)
+			else if(waveIndex==4)
 			{
  				StartWave5();
 			}
-			else if(i==5)
+			else if(waveIndex==5)
 			{
  				StartWave6();
 			}
-			else if(i==6)
+			else if(waveIndex==6)
 			{
  				StartWave7();
 			}
-			else if(i==7)
+			else if(waveIndex==7)
 			{
  				StartWave8();
 			}
-			else if(i==8)
+			else if(waveIndex==8)
 			{
  				StartWave9();
 			}
-			else if(i==9)
+			else if(waveIndex==9)
 			{
  				StartWave10();
 			}
-			else if(i==10)
+			else if(waveIndex==10)
 			{
  				StartWave11();
 			}
-			else if(i==11)
+			else if(waveIndex==11)
 			{
  				StartWave12();
 			}
@@ -193,13 +193,13 @@ public class Player : MonoBehaviour {
 			if(isWaveMode)
 			{
 				ScreenManager.Menu();
-				int i = PlayerPrefs.GetInt("WaveIndex");
-				FirebaseAnalytics.LogEvent("L1_W"+(i+1)+"_pass","pass",1);
+				int waveIndex = PlayerPrefs.GetInt("WaveIndex");
+				FirebaseAnalytics.LogEvent("L1_W"+(waveIndex+1)+"_pass","pass",1);
 
 				// After the last wave (index 11), the all-seasons message is shown only the first
 				// time, tracked by the "lastplayed" flag. Later clears go through the normal
 				// season-complete path.
-				if(i==11)
+				if(waveIndex==11)
 				{
 					if(PlayerPrefs.GetInt("lastplayed")==0)
 					{
@@ -218,11 +218,11 @@ public class Player : MonoBehaviour {
 			}
 			else
 			{
-				int i = PlayerPrefs.GetInt("StateIndex");
-				FirebaseAnalytics.LogEvent("L2_W"+i+"_pass");
+				int stateIndex = PlayerPrefs.GetInt("StateIndex");
+				FirebaseAnalytics.LogEvent("L2_W"+stateIndex+"_pass");
 				// States at index 26 and above stop the round but open no completion panel.
 				ScreenManager.Menu();
-				if(i<26)
+				if(stateIndex<26)
 				{
 					Invoke("StateCompleted",5f);
 				}

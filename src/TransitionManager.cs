@@ -127,8 +127,8 @@ public class TransitionManager : MonoBehaviour {
             // The current screen is read before the switch, so Escape on the new panel returns to
             // where the player came from. The same pattern follows in the other panel openers.
             var currentPanel = ScreenManager.Instance.CurrentScreen;
-            GameObject g = ScreenManager.SetActive("Canvas", "MiniGame");
-            g.GetComponent<Escape>().goBackPanel = currentPanel;
+            GameObject screen = ScreenManager.SetActive("Canvas", "MiniGame");
+            screen.GetComponent<Escape>().goBackPanel = currentPanel;
         }
 
 		if (id == "StartButton") {
