@@ -198,8 +198,8 @@ public class Gun : MonoBehaviour
                     // the next frame it is still under the ray.
                     if (lockTarget) 
                     { 
-                        this.target = visibleTarget; 
-                        this.target.GetComponent<Duck>().Freeze();
+                        target = visibleTarget; 
+                        target.GetComponent<Duck>().Freeze();
                         lockTarget = false;
                     }
                 }
